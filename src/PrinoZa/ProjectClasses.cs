@@ -1,0 +1,445 @@
+using VelvarioMPP_PCL;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+using Newtonsoft.Json.Linq;
+using System;
+using System.Collections.Generic;
+using System.Dynamic;
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace PrinoZa
+{
+    public partial class ProjectConsumer
+    {
+        public partial class ProjectResources : ClientCollection
+        {
+            public override void Update(string json)
+            {
+                Items = new List<PublishedResource>();
+                try
+                {
+                    JsonConvert.PopulateObject(JObject.Parse(json)["d"]["results"].ToString(), Items, ProjectConsumer.ClientObject.js);
+                    ExpandoObjectConverter dsc = new ExpandoObjectConverter();
+                    dynamic o = JsonConvert.DeserializeObject<ExpandoObject>(json,dsc);
+                    int j = 0;
+                    foreach (var l in o.d.results)
+                    {
+                        var x = (IDictionary<string, object>)l;
+                        var c = Items[j++];
+                        c.Custom = new Dictionary<string, object>();
+                        foreach (var k in x)
+                        {
+                            if (k.Key.StartsWith("Custom_"))
+                            {
+                                var p = k.Key.Split("_".ToCharArray());
+                                c.Custom.Add(p[0] + "_" + p[2], k.Value is IDictionary<String, object> ? ((dynamic)k.Value).results[0] : k.Value);
+                            }
+                        }
+                    }
+                }
+                catch
+                {
+                }
+            }
+        }
+        public partial class DraftResource : ProjectResource
+        {
+            [JsonIgnore]
+            public Guid Id { get; set; }
+            [JsonIgnore]
+            public string Name { get; set; }
+            public DraftResource(DraftProject _project, string _name)
+            {
+                CreationInformation = new ProjectResourceCreationInformation(_project,_name);
+                Id = CreationInformation.Id;
+                Name = CreationInformation.Name;
+                Endpoint = "ProjectResources('" + Id.ToString() + "')";
+                _project.ProjectResources.Add(this);
+                _project.ItemsUpdate.Add(this);
+            }
+        }
+
+        public partial class PublishedResource : ProjectResource
+        {
+            public Guid Id { get; set; }
+            public string Name { get; set; }
+            public PublishedResource()
+            {
+            }
+        }
+
+        public partial class ProjectLinkCreationInformation : ClientObject
+        {
+            public Guid Id { get; set; }
+            public DependencyType DependencyType { get; set; }
+            public Guid EndId { get; set; }
+            public Guid StartId { get; set; }
+            public ProjectLinkCreationInformation(DraftProject _project, Guid _startId, Guid _endId, DependencyType _type)
+            {
+                Id = Guid.NewGuid();
+                StartId = _startId; EndId = _endId; DependencyType = _type;
+
+                Endpoint = "TaskLinks/Add";
+                IsNew = true;
+                _project.ItemsCreate.Add(this);
+            }
+        }
+        public partial class ProjectLink : ClientObject
+        {
+            [JsonIgnore]
+            public ProjectLinkCreationInformation CreationInformation { get; set; }
+            [JsonIgnore]
+            public Guid Id { get; set; }
+            public DependencyType DependencyType { get; set; }
+        }
+        public partial class DraftLink : ProjectLink
+        {
+            public DraftTask End { get; set; }
+            public DraftTask Start { get; set; }
+            public DraftLink(DraftProject _project, DraftTask _start, DraftTask _end, int _type)
+            {
+                CreationInformation = new ProjectLinkCreationInformation(_project, _start.Id, _end.Id, (DependencyType)_type);
+                Id = CreationInformation.Id;
+                DependencyType = CreationInformation.DependencyType;
+                Start = _start; End = _end;
+                Endpoint = "TaskLinks('" + Id.ToString() + "')";
+                _project.TaskLinks.Add(this);
+            }
+        }
+        public partial class PublishedLink : ProjectLink
+        {
+            public PublishedTask End { get; set; }
+            public PublishedTask Start { get; set; }
+        }
+        public partial class ProjectLinks : ClientCollection
+        {
+            internal List<PublishedLink> Items;
+            public override void Update(string json)
+            {
+                Items = new List<PublishedLink>();
+                try
+                {
+                    JsonConvert.PopulateObject(JObject.Parse(json)["d"]["results"].ToString(), Items, ProjectConsumer.ClientObject.js);
+                }
+                catch
+                {
+                }
+            }
+        }
+        public partial class ProjectAssignmentCreationInformation : ClientObject
+        {
+            public DateTime Finish { get; set; }
+            public Guid Id { get; set; }
+            public string Notes { get; set; }
+            public Guid ResourceId { get; set; }
+            public DateTime Start { get; set; }
+            public Guid TaskId { get; set; }
+            public ProjectAssignmentCreationInformation(DraftProject _project, Guid _taskId, Guid _resourceId)
+            {
+                Id = Guid.NewGuid();
+                TaskId = _taskId; ResourceId = _resourceId;
+
+                Endpoint = "Assignments/Add";
+                IsNew = true;
+                _project.ItemsCreate.Add(this);
+            }
+        }
+        public partial class ProjectAssignment : ClientObject
+        {
+            [JsonIgnore]
+            public ProjectAssignmentCreationInformation CreationInformation { get; set; }
+
+            public bool IsOverAllocated { get; set; }
+            public bool IsPublished { get; set; }
+            public bool IsResponsePending { get; set; }
+            public bool IsUpdateNeeded { get; set; }
+            public string LevelingDelay { get; set; }
+            public TimeSpan LevelingDelayTimeSpan { get; set; }
+            public DateTime Modified { get; set; }
+            public bool IsConfirmed { get; set; }
+            public double OvertimeCost { get; set; }
+            public double RemainingOvertimeCost { get; set; }
+            public DateTime Resume { get; set; }
+            public double ScheduleCostVariance { get; set; }
+            public DateTime Start { get; set; }
+            public string StartVariance { get; set; }
+            public TimeSpan StartVarianceTimeSpan { get; set; }
+            public DateTime Stop { get; set; }
+            public double RemainingCost { get; set; }
+            public string WorkVariance { get; set; }
+            public string FinishVariance { get; set; }
+            public double ActualCostWorkPerformed { get; set; }
+            public double ActualOvertimeCost { get; set; }
+            public double BaselineCost { get; set; }
+            public double BaselineCostPerUse { get; set; }
+            public DateTime BaselineFinish { get; set; }
+            public DateTime BaselineStart { get; set; }
+            public TimeSpan FinishVarianceTimeSpan { get; set; }
+            public string BaselineWork { get; set; }
+            public double BudgetedCostWorkPerformed { get; set; }
+            public double BudgetedCostWorkScheduled { get; set; }
+            public double CostVariance { get; set; }
+            public double CostVarianceAtCompletion { get; set; }
+            public DateTime Created { get; set; }
+            public double CurrentCostVariance { get; set; }
+            public TimeSpan BaselineWorkTimeSpan { get; set; }
+            public TimeSpan WorkVarianceTimeSpan { get; set; }
+            public bool IsWorkResource { get; set; }
+            public string Notes { get; set; }
+            public int PercentWorkComplete { get; set; }
+            public string RegularWork { get; set; }
+            public TimeSpan RegularWorkTimeSpan { get; set; }
+            public string RemainingWork { get; set; }
+            public TimeSpan RemainingWorkTimeSpan { get; set; }
+            public double ResourceCapacity { get; set; }
+            public DateTime Finish { get; set; }
+            public double ActualCost { get; set; }
+            public DateTime ActualFinish { get; set; }
+            public string Work { get; set; }
+            public DateTime ActualStart { get; set; }
+            public TimeSpan ActualWorkTimeSpan { get; set; }
+            public double Cost { get; set; }
+            public string ActualWork { get; set; }
+            public TimeSpan WorkTimeSpan { get; set; }
+        }
+        public partial class ProjectAssignments : ClientCollection
+        {
+            internal List<PublishedAssignment> Items;
+            public override void Update(string json)
+            {
+                Items = new List<PublishedAssignment>();
+                try
+                {
+                    JsonConvert.PopulateObject(JObject.Parse(json)["d"]["results"].ToString(), Items, ProjectConsumer.ClientObject.js);
+                }
+                catch
+                {
+                }
+            }
+        }
+        public partial class DraftAssignment : ProjectAssignment
+        {
+            [JsonIgnore]
+            public Guid Id { get; set; }
+            [JsonIgnore]
+            public DraftResource Resource { get; set; }
+            [JsonIgnore]
+            public DraftTask Task { get; set; }
+            public DraftAssignment(DraftProject _project, DraftTask _task, DraftResource _res)
+            {
+                CreationInformation = new ProjectAssignmentCreationInformation(_project, _task.Id, _res.Id);
+                Id = CreationInformation.Id;
+                Task = _task; Resource = _res;
+                Endpoint = "Assignments('" + Id.ToString() + "')";
+                _project.Assignments.Add(this);
+                _project.ItemsUpdate.Add(this);
+            }
+        }
+        public partial class PublishedAssignment : ProjectAssignment
+        {
+            public Guid Id { get; set; }
+            public PublishedResource Resource { get; set; }
+            public PublishedTask Task { get; set; }
+        }
+        public partial class ProjectCustomField : ClientObject
+        {
+            [JsonIgnore]
+            public int fieldId;
+            public ProjectLookupTable LookupTable { get; set; }
+            public ProjectEntityType EntityType { get; set; }
+            public CustomFieldType FieldType { get; set; }
+            public CustomFieldRollupType RollupType { get; set; }
+            public string Name { get; set; }
+            public Guid LookupDefaultValue { get; set; }
+            public bool LookupAllowMultiSelect { get; set; }
+            public bool IsWorkflowControlled { get; set; }
+            public bool IsRequired { get; set; }
+            public bool IsMultilineText { get; set; }
+            public bool RollsDownToAssignments { get; set; }
+            public bool IsEditableInVisibility { get; set; }
+            public Guid Id { get; set; }
+            public string Formula { get; set; }
+            public string Description { get; set; }
+            public Guid AppAlternateId { get; set; }
+            public string InternalName { get; set; }
+        }
+        public partial class ProjectCustomFields : ClientCollection
+        {
+            internal List<ProjectCustomField> Items;
+            public override void Update(string json)
+            {
+                Items = new List<ProjectCustomField>();
+                try
+                {
+                    JsonConvert.PopulateObject(JObject.Parse(json)["d"]["results"].ToString(), Items, ProjectConsumer.ClientObject.js);
+                }
+                catch
+                {
+                }
+            }
+        }
+        public partial class ProjectEntityType : ClientObject
+        {
+            public string Name { get; set; }
+            public Guid ID { get; set; }
+        }
+        public partial class ProjectLookupTable : ClientObject
+        {
+            public Guid AppAlternateId { get; set; }
+            public ProjectLookupEntries Entries { get; set; }
+            public CustomFieldType FieldType { get; set; }
+            public Guid Id { get; set; }
+            public string Name { get; set; }
+            public LookupTableSortOrder SortOrder { get; set; }
+        }
+        public partial class ProjectLookupTables : ClientCollection
+        {
+            internal List<ProjectLookupTable> Items;
+            public override void Update(string json)
+            {
+                Items = new List<ProjectLookupTable>();
+                try
+                {
+                    JsonConvert.PopulateObject(JObject.Parse(json)["d"]["results"].ToString(), Items, ProjectConsumer.ClientObject.js);
+                }
+                catch
+                {
+                }
+            }
+        }
+        public partial class ProjectLookupEntry : ClientObject
+        {
+            public Guid AppAlternateId { get; set; }
+            public string Description { get; set; }
+            public string FullValue { get; set; }
+            public Guid Id { get; set; }
+            public string InternalName { get; set; }
+            public decimal SortIndex { get; set; }
+        }
+        public partial class ProjectLookupEntries : ClientCollection
+        {
+            internal List<ProjectLookupEntry> Items;
+            public override void Update(string json)
+            {
+                Items = new List<ProjectLookupEntry>();
+                try
+                {
+                    JsonConvert.PopulateObject(JObject.Parse(json)["d"]["results"].ToString(), Items, ProjectConsumer.ClientObject.js);
+                }
+                catch
+                {
+                }
+            }
+        }
+        public partial class CSOM
+        {
+            Request request;
+            public CSOM(DraftProject project) { Init(project); }
+            public String GetRequest() { return request == null ? String.Empty : request.ToString(); }
+            private void Init(DraftProject projectData)
+            {
+                var tk = projectData.Tasks.Where(t => t.Custom != null && t.Custom.Count > 0).ToList();
+                var rs = projectData.ProjectResources.Where(r => r.Custom != null && r.Custom.Count > 0).ToList();
+                if (tk.Count == 0 && rs.Count == 0)
+                    return;
+                request = new Request();
+                Guid guid = new Guid("3a609e5f-e2a1-497c-87a2-e5e8a781c096");
+                var cnstr = request.AddConstructor(guid);
+                guid = new Guid("f256f605-bb33-4d62-b206-72a06a765075");
+                Parameter p1 = new Parameter { ObjectPathId = cnstr.Id.ToString() };
+                request.AddConstructor(guid, p1);
+                var prs = request.AddProperty(cnstr, "Projects");
+                var pr = GetByGuid(prs, projectData.Id);
+                var pro = request.AddMethod(pr, "CheckOut");
+                request.AddObjectIdentityQuery(pro.Id);
+                request.AddObjectIdentityQuery(pr.Id);
+
+                if (tk.Count > 0)
+                {
+                    var tks = request.AddProperty(pro, "Tasks");
+                    foreach (var t in tk)
+                    {
+                        var tsk = GetByGuid(tks, t.Id);
+                        AddCustomParams(tsk, t.Custom);
+                    }
+                }
+                if (rs.Count > 0)
+                {
+                    //Set Project Resource
+                    var prrs = request.AddProperty(pro, "ProjectResources");
+                    foreach (var r in rs)
+                    {
+                        var prr = GetByGuid(prrs, r.Id);
+                        AddCustomParams(prr, r.Custom);
+                    }
+                }
+                p1 = new Parameter { Type = "Boolean", Text = "true" };
+                request.AddMethod(pro, "Publish", p1);
+                request.AddObjectIdentityQuery(pro.Id);
+            }
+            private void AddCustomParams(Element parent, Dictionary<string, object> custom)
+            {
+                List<Parameter> l = new List<Parameter>();
+                foreach (var c in custom)
+                {
+                    l.Clear();
+                    AddCustomParameter(l, c);
+                    request.AddMethod(parent.Id, "SetCustomFieldValue", l);
+                }
+            }
+            private void AddCustomParameter(List<Parameter> parameters, KeyValuePair<string, object> pair)
+            {
+                Parameter p = new Parameter { Type = "String", Text = pair.Key };
+                parameters.Add(p);
+                p = GetCustomParameter(pair.Value);
+                parameters.Add(p);
+            }
+            private Element GetByGuid(Element parent, Guid guid)
+            {
+                Parameter p1 = new Parameter { Type = "Guid", Text = Request.GetText(guid) };
+                return request.AddMethod(parent, "GetByGuid", p1);
+            }
+            private Parameter GetCustomParameter(object value)
+            {
+                Parameter parameter = new Parameter();
+                if (value is string)
+                {
+                    parameter.Type = "String";
+                    parameter.Text = value.ToString();
+                }
+                if (value is String[])
+                {
+                    parameter.Type = "Array";
+                    parameter.Object = new Object { Type = "String", Text = (value as String[])[0] };
+                };
+                return parameter;
+            }
+
+
+            public class Element
+            {
+                [System.Xml.Serialization.XmlAttribute("Id")]
+                public int Id { get; set; }
+            }
+            [System.Xml.Serialization.XmlRoot(ElementName = nameof(ObjectPath), Namespace = "http://schemas.microsoft.com/sharepoint/clientquery/2009")]
+            public class ObjectPath : Element
+            {
+                [System.Xml.Serialization.XmlAttribute("ObjectPathId")]
+                public int ObjectPathId { get; set; }
+            }
+            [System.Xml.Serialization.XmlRoot(ElementName = nameof(ObjectIdentityQuery), Namespace = "http://schemas.microsoft.com/sharepoint/clientquery/2009")]
+            public class ObjectIdentityQuery : Element
+            {
+                [System.Xml.Serialization.XmlAttribute("ObjectPathId")]
+                public int ObjectPathId { get; set; }
+            }
+            [System.Xml.Serialization.XmlRoot(ElementName = nameof(Parameter), Namespace = "http://schemas.microsoft.com/sharepoint/clientquery/2009")]
+            public partial class Parameter
+            {
+                [System.Xml.Serialization.XmlAttribute("Type")]
+                public String Type { get; set; }
+            }
+        }
+    }
+}

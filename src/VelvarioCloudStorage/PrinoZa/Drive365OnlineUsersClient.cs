@@ -1,0 +1,252 @@
+using PrinoZa.OnlineUsersServiceReference;
+using PrinoZa.Utils;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Timers;
+using Drive365Consumer;
+
+namespace PrinoZa
+{
+    /// <summary>
+    /// Stores a single guid for the current machine. Using the same guid, a user can be logged on from multiple locations, depending on the operation.
+    /// </summary>
+    public class Drive365OnlineUsersClient
+    {
+        public Drive365Credentials Credentials { get; set; }
+        private readonly string _guid;
+
+        public static bool UseBetaService = true;
+
+        private AsyncTimer _timer;
+        private readonly bool _useTimer;
+
+        public Drive365OnlineUsersClient(bool useTimer = true)
+        {
+            _useTimer = useTimer;
+            _guid = Guid.NewGuid().ToString();
+        }
+
+        private HashSet<string> _mppIds = new HashSet<string>();
+
+        public bool HasMppIds()
+        {
+            return _mppIds.Any();
+        }
+
+        private OnlineUsersServiceSoapClient CreateClient()
+        {
+            var client = new OnlineUsersServiceSoapClient();
+            if (!UseBetaService)
+            {
+                client.Endpoint.Address = new System.ServiceModel.EndpointAddress(client.Endpoint.Address.ToString().Replace("drive365beta", "drive365service"));
+            }
+            return client;
+        }
+
+        public void SendConnectingRequests(string mppId)
+        {
+            if (_useTimer)
+            {
+                _timer?.Dispose();
+            }
+
+            _mppIds.Add(mppId);
+            if (_useTimer)
+            {
+                _timer = new AsyncTimer
+                    (() => Task.Run(() => { ConnectRequest(_mppIds.ToList()); })
+                        , 0, 30000);
+            }
+            else
+            {
+                SendConnectRequestsNow();
+            }
+        }
+
+        public void SendConnectRequestsNow()
+        {
+            Task.Run(() => { ConnectRequest(_mppIds.ToList()); });
+        }
+
+        public void StopSendingRequests(HashSet<string> mppIds)
+        {
+            if (_useTimer)
+            {
+                _timer?.Dispose();
+            }
+
+            var cloneList = mppIds.Select(item => item).ToList();
+
+            _mppIds.ExceptWith(mppIds);
+
+            if (_mppIds.Any())
+            {
+                if (_useTimer)
+                {
+                    _timer = new AsyncTimer
+                                    (() => Task.Run(() => { ConnectRequest(_mppIds.ToList()); })
+                                        , 30000, 30000);
+                }
+                else
+                {
+                    SendConnectRequestsNow();
+                }
+            }
+
+            Task.Run(() =>
+            {
+                try
+                {
+                    Disconnect(cloneList);
+                }
+                catch (Exception)
+                { }
+            });
+        }
+
+        public void StopSendingRequestsAndDisconnect()
+        {
+            if (_useTimer)
+            {
+                _timer?.Dispose();
+            }
+
+            Task.Run(() =>
+            {
+                try
+                {
+                    List<string> cloneList = _mppIds.Select(item => item).ToList();
+                    _mppIds = new HashSet<string>();
+                    Disconnect(cloneList);
+                }
+                catch (Exception)
+                { }
+            });
+        }
+
+        public string GetConnectedUser(string mppId)
+        {
+            var client = CreateClient();
+            var evt = new ManualResetEvent(false);
+            string result = "";
+            Exception innerException = null;
+
+            client.GetConnectedUserCompleted += (sender, args) =>
+            {
+                innerException = TryGetExceptionAndSetResetEvent(() => { result = args.Result; }, evt);
+            };
+
+            Task.Run(() => client.GetConnectedUserAsync(mppId));
+
+            evt.WaitOne(30000);
+
+            if (innerException != null)
+            {
+                throw innerException;
+            }
+
+            return result;
+        }
+
+        public bool CanConnect(string mppId)
+        {
+            var client = CreateClient();
+            var evt = new ManualResetEvent(false);
+            bool result = false;
+            Exception innerException = null;
+
+            client.CanConnectCompleted += (sender, args) =>
+            {
+                innerException = TryGetExceptionAndSetResetEvent(() => { result = args.Result; }, evt);
+            };
+
+            Task.Run(() => client.CanConnectAsync(Credentials.Email, Credentials.Token, mppId, _guid));
+
+            evt.WaitOne(30000);
+
+            if (innerException != null)
+            {
+                throw innerException;
+            }
+
+            return result;
+        }
+
+        private void ConnectRequest(List<string> mppIds)
+        {
+            foreach (var mppId in mppIds)
+            {
+                try
+                {
+                    var client = CreateClient();
+                    var evt = new ManualResetEvent(false);
+                    bool result = false;
+                    Exception innerException = null;
+
+                    client.ConnectRequestCompleted += (sender, args) =>
+                                {
+                                    innerException = TryGetExceptionAndSetResetEvent(() => { result = args.Result; }, evt);
+                                };
+
+                    Task.Run(() => client.ConnectRequestAsync(Credentials.Email, Credentials.Token, mppId, _guid));
+
+                    evt.WaitOne(30000);
+
+                    if (innerException != null)
+                    {
+                        throw innerException;
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }
+        }
+
+        private void Disconnect(List<string> mppIds)
+        {
+            foreach (var mppId in mppIds)
+            {
+                var client = CreateClient();
+                var evt = new ManualResetEvent(false);
+                Exception innerException = null;
+
+                client.DisconnectCompleted += (sender, args) =>
+                {
+                    innerException = TryGetExceptionAndSetResetEvent(() => { }, evt);
+                };
+
+                Task.Run(() => client.DisconnectAsync(Credentials.Email, Credentials.Token, mppId, _guid));
+
+                evt.WaitOne(30000);
+
+                if (innerException != null)
+                {
+                    throw innerException;
+                }
+            }
+        }
+
+        private Exception TryGetExceptionAndSetResetEvent(Action action, ManualResetEvent evt)
+        {
+            Exception exception = null;
+            try
+            {
+                action?.Invoke();
+            }
+            catch (Exception ex)
+            {
+                exception = ex;
+            }
+            finally
+            {
+                evt.Set();
+            }
+
+            return exception;
+        }
+    }
+}
