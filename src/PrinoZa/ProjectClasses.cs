@@ -1,4 +1,3 @@
-using VelvarioMPP_PCL;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 using Newtonsoft.Json.Linq;

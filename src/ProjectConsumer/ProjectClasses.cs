@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Dynamic;
 using System.Threading.Tasks;
-using Gimbal = VelvarioMPP_PCL;
 
 namespace PrinoZa
 {

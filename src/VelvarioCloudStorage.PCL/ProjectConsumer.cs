@@ -13,8 +13,6 @@ using Velvario;
 using Velvario.MPPPCL.Mpp;
 using Velvario.MPPPCL.Support;
 using Velvario.MPPPCL.Support.Collections;
-using PrinoZa.Utils.Project;
-using PrinoZa.Utils.File;
 using PrinoZa.Utils.ExtensionMethods;
 
 namespace PrinoZa
@@ -260,7 +258,6 @@ namespace PrinoZa
 			return new MPPFile(this.lang, true, global, false, false);
 		}
 
-		private static string invalid = new string(Path.GetInvalidFileNameChars()) + "'°^!§$%&/()=?´`+*#,;:";
 
 		private JArray GetProjects(bool isRest = true)
 		{
@@ -610,7 +607,7 @@ namespace PrinoZa
 		{
 			bool result = false;
 
-			String json = RestRequest("ProjectServer/Projects('" + guid + "')");
+			String json = RestRequest("ProjectServer/Projects('" + guid + "')", "GET");
 			if (json != string.Empty)
 			{
 				if (name != string.Empty)

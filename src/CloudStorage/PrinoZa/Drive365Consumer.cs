@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
-using VelvarioMPP.Serializer;
 using PrinoZa.Drive365ServiceReference;
 using System.Threading;
 using System.ServiceModel;

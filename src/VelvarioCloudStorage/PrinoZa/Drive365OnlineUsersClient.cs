@@ -6,7 +6,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Timers;
-using Drive365Consumer;
+using static PrinoZa.Drive365Consumer;
 
 namespace PrinoZa
 {

@@ -1,0 +1,9 @@
+namespace StandInServers
+{
+    public static class Drive365Server
+    {
+        public static void Map(WebApplication app)
+        {
+        }
+    }
+}

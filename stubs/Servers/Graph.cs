@@ -1,0 +1,9 @@
+namespace StandInServers
+{
+    public static class GraphServer
+    {
+        public static void Map(WebApplication app)
+        {
+        }
+    }
+}
