@@ -480,7 +480,7 @@ namespace PrinoZa
             if (wait)
             {
                 WaitJob(resp);
-                Task.Delay(5000).Wait();
+                System.Threading.Tasks.Task.Delay(5000).Wait();
                 ret = ProjectCheckStatus(id, false, "", "");
             }
             return ret;

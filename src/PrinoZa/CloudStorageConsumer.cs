@@ -94,7 +94,7 @@ namespace PrinoZa
     }
 
     // Only CloudUtils.ValidateFolderName tests for it: no Box client is part of this library.
-    public class BoxConsumer
+    public abstract class BoxConsumer : CloudStorageConsumer
     {
     }
 }

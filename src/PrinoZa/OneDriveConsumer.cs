@@ -15,7 +15,8 @@ namespace PrinoZa
         public bool IsOneDriveBusiness = false; // OneDrive Consumer functions as a placeholder until the user picks OneDrive consumer or business
 
         private UserData userData;
-        private string graphApiEndpoint = "https://graph.microsoft.com/v1.0/me/";
+        public static string GraphApiEndpoint = "https://graph.microsoft.com/v1.0/me/";
+        private string graphApiEndpoint { get { return GraphApiEndpoint; } }
 
         public OneDriveConsumer()
         {
@@ -745,7 +746,7 @@ namespace PrinoZa
                 tokenRequest.Abort();
 
                 //info request to verify which FQDN the user's ODB resides on
-                HttpWebRequest infoRequest = (HttpWebRequest)WebRequest.Create("https://graph.microsoft.com/v1.0/sites/root/sharepointIds/siteUrl");
+                HttpWebRequest infoRequest = (HttpWebRequest)WebRequest.Create(new Uri(new Uri(graphApiEndpoint), "../sites/root/sharepointIds/siteUrl"));
                 infoRequest.Headers["Authorization"] = "Bearer " + access_token;
                 infoRequest.Method = "GET";
 

@@ -9,9 +9,7 @@ using Newtonsoft.Json.Linq;
 using System.Numerics;
 using System.Text.RegularExpressions;
 
-using Velvario;
 using Velvario.MPPPCL.Mpp;
-using Velvario.MPPPCL.Support;
 using Velvario.MPPPCL.Support.Collections;
 using PrinoZa.Utils.ExtensionMethods;
 
@@ -145,7 +143,7 @@ namespace PrinoZa
 			draftTask.IsMarked = task.Marked.Bool;
 			draftTask.IsMilestone = task.Milestone.Bool;
 			draftTask.Priority = task.Priority;
-			draftTask.TaskType = task.Type.TaskType;
+			draftTask.TaskType = (TaskType)task.Type.TaskType;
 
 			draftTask.ConstraintType = (ConstraintType)((int)task.ConstraintType.Type + 1);
 

@@ -36,6 +36,14 @@ namespace PrinoZa
 
         public const string ApiUpsLocalUrl = "http://localhost/UPS/api/";
 
+        // When set (e.g. "http://127.0.0.1:5080/"), replaces the scheme and host of every Drive365 service address.
+        public static string ServiceBaseAddress;
+
+        internal static string AtServiceBaseAddress(string address)
+        {
+            return ServiceBaseAddress == null ? address : new Uri(new Uri(ServiceBaseAddress), new Uri(address).AbsolutePath).ToString();
+        }
+
         private HttpClient httpClient;
 
         public Drive365Consumer(bool useBetaService = false, bool useLocalBetaService = false)
@@ -46,11 +54,11 @@ namespace PrinoZa
             httpClient = new HttpClient();
             if (useBetaService)
             {
-                httpClient.BaseAddress = new Uri(ApiDrive365Beta);
+                httpClient.BaseAddress = new Uri(AtServiceBaseAddress(ApiDrive365Beta));
             }
             else
             {
-                httpClient.BaseAddress = new Uri(ApiDrive365Live);
+                httpClient.BaseAddress = new Uri(AtServiceBaseAddress(ApiDrive365Live));
             }
         }
 

@@ -1047,7 +1047,7 @@ namespace PrinoZa.Drive365ServiceReference {
                 System.ServiceModel.BasicHttpBinding result = new System.ServiceModel.BasicHttpBinding();
                 result.MaxBufferSize = int.MaxValue;
                 result.MaxReceivedMessageSize = int.MaxValue;
-                result.Security.Mode = System.ServiceModel.BasicHttpSecurityMode.Transport;
+                result.Security.Mode = GetEndpointAddress(endpointConfiguration).Uri.Scheme == "https" ? System.ServiceModel.BasicHttpSecurityMode.Transport : System.ServiceModel.BasicHttpSecurityMode.None;
                 return result;
             }
             throw new System.InvalidOperationException(string.Format("Could not find endpoint with name \'{0}\'.", endpointConfiguration));
@@ -1055,7 +1055,7 @@ namespace PrinoZa.Drive365ServiceReference {
         
         private static System.ServiceModel.EndpointAddress GetEndpointAddress(EndpointConfiguration endpointConfiguration) {
             if ((endpointConfiguration == EndpointConfiguration.ProjectsManagementServiceSoap)) {
-                return new System.ServiceModel.EndpointAddress("https://www.cloudplanner.example/drive365beta/ProjectsManagementService.asmx");
+                return new System.ServiceModel.EndpointAddress(PrinoZa.Drive365Consumer.AtServiceBaseAddress("https://www.cloudplanner.example/drive365beta/ProjectsManagementService.asmx"));
             }
             throw new System.InvalidOperationException(string.Format("Could not find endpoint with name \'{0}\'.", endpointConfiguration));
         }

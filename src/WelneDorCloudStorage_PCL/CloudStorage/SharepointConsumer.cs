@@ -9,7 +9,6 @@ using Newtonsoft.Json.Linq;
 using System.Text.RegularExpressions;
 using System.Linq;
 using Velvario.MPPPCL.Mpp;
-using Velvario.MPPPCL.schedule;
 
 namespace PrinoZa
 {
