@@ -88,7 +88,7 @@ namespace PrinoZa
 				DraftTask successorTask = project.Draft.TaskLookup[rel.RelTask.UniqueID];
 				DraftTask predecessorTask = project.Draft.TaskLookup[rel.ParentTask.UniqueID];
 
-				DraftLink draftLink = new DraftLink(project.Draft, successorTask, predecessorTask, (int)rel.Type);
+				DraftLink draftLink = new DraftLink(project.Draft, predecessorTask, successorTask, (int)rel.Type);
 			}
 
 			foreach (Resource resource in file.AllResources)

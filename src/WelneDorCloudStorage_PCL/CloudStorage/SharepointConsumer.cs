@@ -349,7 +349,7 @@ namespace PrinoZa
             }
             else
             {
-                var endpointUri = config.authorizeUri + "/_api/web/getFileByServerRelativeUrl('" + fileId.Replace(config.authorizeUri, "").Replace("'", "''") + "')/$value";
+                var endpointUri = config.authorizeUri + "/_api/web/getFileByServerRelativeUrl('" + fileId.Replace(GetServerRoot(), "").Replace("'", "''") + "')/$value";
                 request = (HttpWebRequest)WebRequest.Create(endpointUri);
                 request.Method = "POST";
                 request.Headers["X-RequestDigest"] = GetRequestDigestToken();
@@ -469,7 +469,7 @@ namespace PrinoZa
                 {             //so I try catch and retry to get the file via the returned entity name as a fall-back
                     if (d["d"]["EntityTypeName"] == null || d["d"]["EntityTypeName"].ToString() == folderTitle)
                         return null;
-                    fileId = config.authorizeUri + "/" + d["d"]["EntityTypeName"] + "/" + fileName;
+                    fileId = config.authorizeUri + "/" + System.Xml.XmlConvert.DecodeName(d["d"]["EntityTypeName"].ToString()) + "/" + fileName;
                     return GetFileMetadata(fileId);
                 }
             }
@@ -517,7 +517,7 @@ namespace PrinoZa
                 var respString = new StreamReader(request.GetResponse().GetResponseStream()).ReadToEnd();
                 JObject d = JObject.Parse(respString)["d"] as JObject;
                 if (!fileId.StartsWith(config.authorizeUri, StringComparison.OrdinalIgnoreCase))
-                    fileId = config.authorizeUri + fileId;
+                    fileId = serverRoot + fileId;
                 string dateModified = (d["TimeLastModified"])?.ToString();
                 return new CloudItem()
                 {
@@ -555,7 +555,7 @@ namespace PrinoZa
             }
             else
             {
-                var endpointUri = config.authorizeUri + "/_api/web/getFileByServerRelativeUrl('" + fileId.Replace(config.authorizeUri, "").Replace("'", "''") + "')/$value";
+                var endpointUri = config.authorizeUri + "/_api/web/getFileByServerRelativeUrl('" + fileId.Replace(GetServerRoot(), "").Replace("'", "''") + "')/$value";
                 request = (HttpWebRequest)WebRequest.Create(endpointUri);
             }
             request.Method = "GET";
@@ -627,6 +627,7 @@ namespace PrinoZa
                     request.Method = "GET";
                     request.Accept = "application/json;odata=verbose";
                     request.GetResponse(); //should return 404
+                    folderId += "/RootFolder";
                 }
                 catch
                 {
@@ -724,7 +725,7 @@ namespace PrinoZa
 
         public override int GetFileSize(string fileId)
         {
-            var endpointUri = config.authorizeUri + "/_api/web/getFileByServerRelativeUrl('" + fileId.Replace(config.authorizeUri, "").Replace("'", "''") + "')/ListItemAllFields/File";
+            var endpointUri = config.authorizeUri + "/_api/web/getFileByServerRelativeUrl('" + fileId.Replace(GetServerRoot(), "").Replace("'", "''") + "')/ListItemAllFields/File";
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(endpointUri);
             AuthenticateRequest(ref request);
             request.Method = "GET";
@@ -739,7 +740,7 @@ namespace PrinoZa
 
         public override bool HasPermissionToEditFile(string fileId)
         {
-            var endpointUri = config.authorizeUri + "/_api/web/getFileByServerRelativeUrl('" + fileId.Replace(config.authorizeUri, "").Replace("'", "''") + "')/ListItemAllFields/effectiveBasePermissions";
+            var endpointUri = config.authorizeUri + "/_api/web/getFileByServerRelativeUrl('" + fileId.Replace(GetServerRoot(), "").Replace("'", "''") + "')/ListItemAllFields/effectiveBasePermissions";
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(endpointUri);
             AuthenticateRequest(ref request);
             request.Method = "GET";
@@ -1163,7 +1164,7 @@ namespace PrinoZa
                     TokenIsOk();
                 }
                 var mppName = SiteTitle + "-" + listTitle + ".mpp";
-                var dirEndpoint = config.authorizeUri + "/_api/Web/GetFolderByServerRelativePath(decodedurl='/SiteAssets')";
+                var dirEndpoint = config.authorizeUri + "/_api/Web/GetFolderByServerRelativePath(decodedurl='" + new Uri(config.authorizeUri).AbsolutePath.TrimEnd('/') + "/SiteAssets')";
                 SaveCreateDocument(ms, mppName, null, dirEndpoint); //will overwrite if the file already exists
 
                 return true;
@@ -1324,7 +1325,7 @@ namespace PrinoZa
                 {//then what is the listname is the next segment
                     if (i + 1 >= u.Segments.Length)
                         break;
-                    listCustomRelPath = "/" + currSeg + u.Segments[i + 1].TrimEnd('/');
+                    listCustomRelPath = String.Join("", u.Segments, 0, i + 1) + u.Segments[i + 1].TrimEnd('/');
                     break;
                 }
             }
