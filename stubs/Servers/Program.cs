@@ -1,5 +1,5 @@
 // The stand-in servers: one ASP.NET Core app, in memory, with a file per host it replaces
-// (Graph.cs: Microsoft Graph for OneDrive; SharePoint.cs: SharePoint sites with Project Server;
+// (Graph.cs: Microsoft Graph for OneDrive; SharePoint.cs: SharePoint sites with Project Server on them;
 // Drive365.cs: the Drive365 document and online-users services).
 // dotnet run --project stubs/Servers -- --urls http://127.0.0.1:5080
 namespace StandInServers

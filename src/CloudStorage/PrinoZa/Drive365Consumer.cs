@@ -142,7 +142,7 @@ namespace PrinoZa
                     list.AddRange(args.Result
                         .Where(item => fileExtensions.Any(fileExtension => item.Name.ToLower().EndsWith(fileExtension.ToLower())))
                         .Select(CreateCloudItem));
-                }, evt);
+                }, evt, ref innerException);
             };
             Task.Run(() =>
             {
@@ -321,7 +321,7 @@ namespace PrinoZa
                 innerException = TryGetExceptionAndSetResetEvent(() =>
                 {
                     folderID = args.Result;
-                }, evt);
+                }, evt, ref innerException);
             };
             Task.Run(() =>
             {
@@ -346,7 +346,7 @@ namespace PrinoZa
                 innerException = TryGetExceptionAndSetResetEvent(() =>
                 {
                     item = CreateCloudItem(args.Result);
-                }, evt);
+                }, evt, ref innerException);
             };
             Task.Run(() =>
             {
@@ -380,7 +380,7 @@ namespace PrinoZa
                 innerException = TryGetExceptionAndSetResetEvent(() =>
                 {
                     item = CreateCloudItem(args.Result);
-                }, evt);
+                }, evt, ref innerException);
             };
             Task.Run(() =>
             {
@@ -439,7 +439,7 @@ namespace PrinoZa
                 innerException = TryGetExceptionAndSetResetEvent(() =>
                 {
                     item = CreateCloudItem(args.Result);
-                }, evt);
+                }, evt, ref innerException);
             };
             Task.Run(() =>
             {
@@ -507,7 +507,7 @@ namespace PrinoZa
                 {
                     var data = args.Result.fileByteArray;
                     stream = new System.IO.MemoryStream(data);
-                }, evt);
+                }, evt, ref innerException);
             };
             Task.Run(() =>
             {
@@ -563,7 +563,7 @@ namespace PrinoZa
                         throw new Exception("RestApi failed to get document");
                     }
                     stream = result.Content.ReadAsStreamAsync().Result;
-                }, evt);
+                }, evt, ref innerException);
             });
             evt.WaitOne(30000);
             if (innerException != null)
@@ -594,7 +594,7 @@ namespace PrinoZa
                 innerException = TryGetExceptionAndSetResetEvent(() =>
                 {
                     result = args.Result;
-                }, evt);
+                }, evt, ref innerException);
             };
             Task.Run(() =>
             {
@@ -619,9 +619,8 @@ namespace PrinoZa
             return "https://www.docservice.example/ups/Account/SignOutAccount";
         }
 
-        private Exception TryGetExceptionAndSetResetEvent(Action action, ManualResetEvent evt)
+        private Exception TryGetExceptionAndSetResetEvent(Action action, ManualResetEvent evt, ref Exception innerException)
         {
-            Exception innerException = null;
             try
             {
                 if (action != null) action();
@@ -648,7 +647,7 @@ namespace PrinoZa
                 innerException = TryGetExceptionAndSetResetEvent(() =>
                 {
                     result = args.Result;
-                }, evt);
+                }, evt, ref innerException);
             };
             Task.Run(() =>
             {

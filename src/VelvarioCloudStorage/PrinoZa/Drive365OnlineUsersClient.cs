@@ -136,7 +136,7 @@ namespace PrinoZa
 
             client.GetConnectedUserCompleted += (sender, args) =>
             {
-                innerException = TryGetExceptionAndSetResetEvent(() => { result = args.Result; }, evt);
+                innerException = TryGetExceptionAndSetResetEvent(() => { result = args.Result; }, evt, ref innerException);
             };
 
             Task.Run(() => client.GetConnectedUserAsync(mppId));
@@ -160,7 +160,7 @@ namespace PrinoZa
 
             client.CanConnectCompleted += (sender, args) =>
             {
-                innerException = TryGetExceptionAndSetResetEvent(() => { result = args.Result; }, evt);
+                innerException = TryGetExceptionAndSetResetEvent(() => { result = args.Result; }, evt, ref innerException);
             };
 
             Task.Run(() => client.CanConnectAsync(Credentials.Email, Credentials.Token, mppId, _guid));
@@ -188,7 +188,7 @@ namespace PrinoZa
 
                     client.ConnectRequestCompleted += (sender, args) =>
                                 {
-                                    innerException = TryGetExceptionAndSetResetEvent(() => { result = args.Result; }, evt);
+                                    innerException = TryGetExceptionAndSetResetEvent(() => { result = args.Result; }, evt, ref innerException);
                                 };
 
                     Task.Run(() => client.ConnectRequestAsync(Credentials.Email, Credentials.Token, mppId, _guid));
@@ -216,7 +216,7 @@ namespace PrinoZa
 
                 client.DisconnectCompleted += (sender, args) =>
                 {
-                    innerException = TryGetExceptionAndSetResetEvent(() => { }, evt);
+                    innerException = TryGetExceptionAndSetResetEvent(() => { }, evt, ref innerException);
                 };
 
                 Task.Run(() => client.DisconnectAsync(Credentials.Email, Credentials.Token, mppId, _guid));
@@ -230,9 +230,8 @@ namespace PrinoZa
             }
         }
 
-        private Exception TryGetExceptionAndSetResetEvent(Action action, ManualResetEvent evt)
+        private Exception TryGetExceptionAndSetResetEvent(Action action, ManualResetEvent evt, ref Exception exception)
         {
-            Exception exception = null;
             try
             {
                 action?.Invoke();
