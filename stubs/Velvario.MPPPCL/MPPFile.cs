@@ -160,12 +160,12 @@ namespace Velvario.MPPPCL.Mpp
     public class CurrencySettings
     {
         public int CurrencyDigits = 2;
-        public string CurrencySymbol = "$";
+        public string CurrencySymbol = "$", CurrencyName = "USD";
         public SymbolPositionEnum SymbolPosition;
 
         public string getCurrencyName()
         {
-            return "USD";
+            return CurrencyName;
         }
     }
 
