@@ -329,7 +329,7 @@ namespace PrinoZa
             string constructedUri = string.Empty;
             if (parentId.StartsWith("remote", StringComparison.OrdinalIgnoreCase))
             {
-                constructedUri = graphApiEndpoint + GetIdPlaceholderForRemoteFiles(parentId) + "/createUploadSession";
+                constructedUri = graphApiEndpoint + string.Format("{0}:/{1}:/createUploadSession", GetIdPlaceholderForRemoteFiles(parentId), fileName);
             }
             else
             {
@@ -520,6 +520,8 @@ namespace PrinoZa
                 {
                     dynamic fileMetadata = JObject.Parse(sr.ReadToEnd());
                     fileId = fileMetadata.id.Value;
+                    if (folderId.StartsWith("remote", StringComparison.OrdinalIgnoreCase))
+                        fileId = "remote://" + fileMetadata.parentReference.driveId.Value + "://" + fileId;
                 }
 
             }

@@ -104,6 +104,8 @@ namespace StandInServers
             }
             string view = m.Groups[1].Success ? "/drives/" + drive.Id : "/drive", action = m.Groups[4].Value;
             var children = drive.Items.Values.Where(i => i.ParentId == item.Id);
+            if (action == "createUploadSession" && item.Folder && !m.Groups[3].Success)
+                return (400, Error("invalidRequest"));
             if (action == "createUploadSession")
             {
                 string id = Guid.NewGuid().ToString("N");

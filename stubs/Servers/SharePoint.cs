@@ -143,7 +143,7 @@ namespace StandInServers
             }
             if (call.Equals("$batch", StringComparison.OrdinalIgnoreCase))
             {
-                return (200, Batch(baseAddress, port, site, Encoding.UTF8.GetString(body)));
+                return Batch(baseAddress, port, site, Encoding.UTF8.GetString(body));
             }
             var answer = Api(baseAddress + sitePath + "/_api/", port, site, method, call.TrimEnd('/'), query, body);
             return answer.Item2 == null ? (404, Error("The item does not exist.")) : answer;
@@ -390,11 +390,17 @@ namespace StandInServers
             };
         }
 
-        private static string Batch(string baseAddress, int port, Site site, string body)
+        // A batch with a part whose request line is not "METHOD address HTTP/1.1" is refused whole.
+        private static (int, object) Batch(string baseAddress, int port, Site site, string body)
         {
             var sb = new StringBuilder();
             string boundary = "batchresponse_" + Guid.NewGuid();
-            foreach (Match m in Regex.Matches(body, @"^(\w+) (\S+) HTTP/1\.1\r?\n((?:.+\r?\n)*?)\r?\n([\s\S]*?)(?=^--)", RegexOptions.Multiline))
+            var parts = Regex.Matches(body, @"^(\w+) (\S+) HTTP/1\.1\r?\n((?:.+\r?\n)*?)\r?\n([\s\S]*?)(?=^--)", RegexOptions.Multiline);
+            if (parts.Count != Regex.Matches(body, @"^Content-Type: application/http", RegexOptions.Multiline | RegexOptions.IgnoreCase).Count)
+            {
+                return (400, Error("The request line of a batch part is malformed."));
+            }
+            foreach (Match m in parts)
             {
                 var uri = new Uri(m.Groups[2].Value);
                 var header = Regex.Match(m.Groups[3].Value, @"X-HTTP-Method: *(\w+)", RegexOptions.IgnoreCase);
@@ -403,7 +409,7 @@ namespace StandInServers
                 sb.Append("--" + boundary + "\r\nContent-Type: application/http\r\nContent-Transfer-Encoding: binary\r\n\r\nHTTP/1.1 " + status + " " + ReasonPhrases.GetReasonPhrase(status) +
                     "\r\nCONTENT-TYPE: application/json;odata=verbose;charset=utf-8\r\n\r\n" + (answer as JToken)?.ToString(Formatting.None) + "\r\n");
             }
-            return sb.Append("--" + boundary + "--\r\n").ToString();
+            return (200, sb.Append("--" + boundary + "--\r\n").ToString());
         }
 
         private static JObject D(JToken d, bool results = false)

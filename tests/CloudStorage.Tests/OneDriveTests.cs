@@ -151,17 +151,24 @@ namespace CloudStorage.Tests
             var od = SignIn();
             var bob = SignIn();
             var theirs = Save(bob, "theirs.mpp", "v1");
+            var team = bob.CreateFolder("Team");
             Share(bob, theirs, od);
-            var remote = Assert.Single(od.ListFilesInFolder("drive/sharedWithMe", mpp));
+            Share(bob, team, od);
+            var shared = od.ListFilesInFolder("drive/sharedWithMe", mpp);
+            var remote = shared.Single(i => !i.isFolder);
 
+            var saved = Save(od, "new.mpp", "into yours", shared.Single(i => i.isFolder).Id);
+            Assert.Equal("new.mpp", Assert.Single(bob.ListFilesInFolder(team.Id, mpp)).Name);
+            Assert.Equal("into yours", Read(bob.GetDocument(bob.ListFilesInFolder(team.Id, mpp)[0].Id)));
+            Assert.Equal("into yours", Read(od.GetDocument(saved.Id)));
             Assert.Equal(remote.Id, od.GetFileMetadata(remote.Id).Id);
             od.SaveOverwriteDocument(new MemoryStream(Encoding.UTF8.GetBytes("v22")), remote.Id);
             Assert.Equal("v22", Read(bob.GetDocument(theirs.Id)));
             Assert.Equal(3, od.GetFileSize(remote.Id));
             Assert.True(od.RenameItem(remote, "renamed.mpp"));
-            Assert.Equal(new[] { "Shared with Me", "renamed.mpp" }, Names(bob, "root"));
+            Assert.Equal(new[] { "Team", "Shared with Me", "renamed.mpp" }, Names(bob, "root"));
             Assert.True(od.DeleteFile(remote));
-            Assert.Equal(new[] { "Shared with Me" }, Names(bob, "root"));
+            Assert.Equal(new[] { "Team", "Shared with Me" }, Names(bob, "root"));
         }
 
         [Fact]

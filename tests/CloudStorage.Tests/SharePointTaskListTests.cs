@@ -56,11 +56,13 @@ namespace CloudStorage.Tests
         public void SavedPlanComesBackFromItsTaskListAndSavesOver()
         {
             var sp = SharePointTests.SignIn("tasks");
-            var list = sp.SaveCreateTaskList(Saved(Plan()), "Plan", Plan());
-            Assert.Equal(StandIns.Url + "/sites/tasks/Lists/Plan", list.Id);
+            var list = sp.SaveCreateTaskList(Saved(Plan()), "Sprint Board", Plan());
+            Assert.Equal(StandIns.Url + "/sites/tasks/Lists/Sprint Board", list.Id);
+            string url = StandIns.Url + "/sites/tasks/Lists/Sprint%20Board";
 
             var reader = SharePointTests.SignIn("tasks");
-            var opened = Open(reader, list.Id);
+            var opened = Open(reader, url);
+            Assert.Equal("Sprint Board", reader.TaskList.Title);
             Assert.True(reader.TaskList.HasNotes && reader.TaskList.HasTaskUid && reader.TaskList.HasWork);
             var tasks = opened.AllTasks.Skip(1).ToDictionary(t => t.Name);
             Assert.Equal(new[] { "Build", "Design", "Make" }, tasks.Keys);
@@ -74,11 +76,11 @@ namespace CloudStorage.Tests
 
             var assets = sp.ListFilesInFolder(sp.getRootFolderId(), new[] { ".mpp" }).Single(l => l.Name == "Site Assets");
             var synced = new MPPFile();
-            synced.process(sp.GetDocument(sp.ListFilesInFolder(assets.Id, new[] { ".mpp" }).Single(f => f.Name == "tasks-Plan.mpp").Id));
+            synced.process(sp.GetDocument(sp.ListFilesInFolder(assets.Id, new[] { ".mpp" }).Single(f => f.Name == "tasks-Sprint Board.mpp").Id));
             Assert.Equal(new[] { "Build", "Design", "Make" }, synced.AllTasks.Skip(1).Select(t => t.Name));
 
-            reader.SaveOverwriteTaskList(Saved(Plan("Ship")), list.Id, Plan("Ship"));
-            Assert.Equal(new[] { "Build", "Design", "Make", "Ship" }, Open(SharePointTests.SignIn("tasks"), list.Id).AllTasks.Skip(1).Select(t => t.Name));
+            reader.SaveOverwriteTaskList(Saved(Plan("Ship")), url, Plan("Ship"));
+            Assert.Equal(new[] { "Build", "Design", "Make", "Ship" }, Open(SharePointTests.SignIn("tasks"), url).AllTasks.Skip(1).Select(t => t.Name));
         }
 
         [Fact]

@@ -1104,7 +1104,7 @@ namespace PrinoZa
                     odataPayload.Append("Content-Transfer-Encoding: binary");
                     odataPayload.Append("\r\n");
                     odataPayload.Append("\r\n");
-                    odataPayload.Append("POST " + getListEndpoint + " HTTP/1.1");
+                    odataPayload.Append("POST " + new Uri(getListEndpoint).AbsoluteUri + " HTTP/1.1");
                     odataPayload.Append("\r\n");
                     odataPayload.Append("Content-Type: application/json;odata=verbose");
                     odataPayload.Append("\r\n");
@@ -1222,7 +1222,7 @@ namespace PrinoZa
                     odataPayload.Append("Content-Transfer-Encoding: binary");
                     odataPayload.Append("\r\n");
                     odataPayload.Append("\r\n");
-                    odataPayload.Append("POST " + getListEndpoint + " HTTP/1.1");
+                    odataPayload.Append("POST " + new Uri(getListEndpoint).AbsoluteUri + " HTTP/1.1");
                     odataPayload.Append("\r\n");
                     odataPayload.Append("Content-Type: application/json;odata=verbose");
                     odataPayload.Append("\r\n");
@@ -1299,7 +1299,7 @@ namespace PrinoZa
                 {//then what is the listname is the next segment
                     if (i + 1 >= u.Segments.Length)
                         break;
-                    title = u.Segments[i + 1].TrimEnd('/');
+                    title = Uri.UnescapeDataString(u.Segments[i + 1].TrimEnd('/'));
                     break;
                 }
             }
