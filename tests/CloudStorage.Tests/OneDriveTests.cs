@@ -158,8 +158,9 @@ namespace CloudStorage.Tests
             var remote = shared.Single(i => !i.isFolder);
 
             var saved = Save(od, "new.mpp", "into yours", shared.Single(i => i.isFolder).Id);
-            Assert.Equal("new.mpp", Assert.Single(bob.ListFilesInFolder(team.Id, mpp)).Name);
-            Assert.Equal("into yours", Read(bob.GetDocument(bob.ListFilesInFolder(team.Id, mpp)[0].Id)));
+            var inTeam = Assert.Single(bob.ListFilesInFolder(team.Id, mpp));
+            Assert.Equal("new.mpp", inTeam.Name);
+            Assert.Equal("into yours", Read(bob.GetDocument(inTeam.Id)));
             Assert.Equal("into yours", Read(od.GetDocument(saved.Id)));
             Assert.Equal(remote.Id, od.GetFileMetadata(remote.Id).Id);
             od.SaveOverwriteDocument(new MemoryStream(Encoding.UTF8.GetBytes("v22")), remote.Id);
