@@ -207,24 +207,20 @@ namespace PrinoZa
             }
 
             String ret = String.Empty;
-            try
+            HttpWebRequest hwr = (HttpWebRequest)WebRequest.Create(config.authorizeUri + "/_vti_bin/client.svc/ProcessQuery");
+            hwr.Method = "POST";
+            hwr.Headers["X-RequestDigest"] = GetRequestDigestToken();
+            AuthenticateRequest(ref hwr);
+            hwr.ContentType = "application/json;odata=verbose";
+            hwr.Accept = "application/json;odata=verbose";
+            byte[] reqByte = Encoding.UTF8.GetBytes(req);
+            using (System.IO.Stream s = hwr.GetRequestStream())
             {
-                HttpWebRequest hwr = (HttpWebRequest)WebRequest.Create(config.authorizeUri + "/_vti_bin/client.svc/ProcessQuery");
-                hwr.Method = "POST";
-                hwr.Headers["X-RequestDigest"] = GetRequestDigestToken();
-                AuthenticateRequest(ref hwr);
-                hwr.ContentType = "application/json;odata=verbose";
-                hwr.Accept = "application/json;odata=verbose";
-                byte[] reqByte = Encoding.UTF8.GetBytes(req);
-                using (System.IO.Stream s = hwr.GetRequestStream())
-                {
-                    s.Write(reqByte, 0, reqByte.Length);
-                }
-                hwr.GetResponse();
-                ret = new StreamReader(hwr.GetResponse().GetResponseStream()).ReadToEnd();
-                hwr.Abort();
+                s.Write(reqByte, 0, reqByte.Length);
             }
-            catch { }
+            hwr.GetResponse();
+            ret = new StreamReader(hwr.GetResponse().GetResponseStream()).ReadToEnd();
+            hwr.Abort();
             return ret;
         }
 
@@ -233,7 +229,7 @@ namespace PrinoZa
             string ret = String.Empty;
             try
             {
-                string uri = query.ToLowerInvariant().StartsWith(config.authorizeUri) ? query : config.authorizeUri + "/_api/" + query;
+                string uri = query.ToLowerInvariant().StartsWith(config.authorizeUri.ToLowerInvariant()) ? query : config.authorizeUri + "/_api/" + query;
                 Uri _host = new Uri(config.authorizeUri);
                 HttpWebRequest hwr = (HttpWebRequest)WebRequest.Create(uri);
                 hwr.Method = type;
@@ -267,7 +263,7 @@ namespace PrinoZa
                 ret = new StreamReader(hwr.GetResponse().GetResponseStream()).ReadToEnd();
                 hwr.Abort();
             }
-            catch (System.Exception e)
+            catch (WebException e) when ((e.Response as HttpWebResponse)?.StatusCode == HttpStatusCode.NotFound)
             {
             }
             return ret;
@@ -276,66 +272,60 @@ namespace PrinoZa
         private bool RestRequestPostBatch(List<ClientObject> items, string query)
         {
             bool ret = false;
-            try
+            string batchGuid = Guid.NewGuid().ToString();
+            string changeSetId = Guid.NewGuid().ToString();
+
+            string strBatch = batchGuid;
+            string strBatch_ = "batch_" + strBatch;
+            string strChangeSet_ = "changeset_" + changeSetId;
+
+            Uri _host = new Uri(config.authorizeUri);
+            HttpWebRequest hwr = (HttpWebRequest)WebRequest.Create(config.authorizeUri + "/_api/$batch");
+            AuthenticateRequest(ref hwr);
+            hwr.Method = "POST";
+            hwr.SetHeader("Host", _host.Host);
+            hwr.ContentType = "multipart/mixed; boundary=" + strBatch_;
+            hwr.Headers["X-RequestDigest"] = GetRequestDigestToken();
+            StringBuilder _skey = new StringBuilder();
+
+            _skey.Append("--" + strBatch_ + "\r\nContent-Type: multipart/mixed; boundary=\"" + strChangeSet_ + "\"\r\nContent-Transfer-Encoding: binary\r\n\r\n");
+            string fullQuery = project.Endpoint + "/_api/" + query;
+
+            foreach (ClientObject clientObject in items)
             {
-                string batchGuid = Guid.NewGuid().ToString();
-                string changeSetId = Guid.NewGuid().ToString();
-
-                string strBatch = batchGuid;
-                string strBatch_ = "batch_" + strBatch;
-                string strChangeSet_ = "changeset_" + changeSetId;
-
-                Uri _host = new Uri(config.authorizeUri);
-                HttpWebRequest hwr = (HttpWebRequest)WebRequest.Create(config.authorizeUri + "/_api/$batch");
-                AuthenticateRequest(ref hwr);
-                hwr.Method = "POST";
-                hwr.SetHeader("Host", _host.Host);
-                hwr.ContentType = "multipart/mixed; boundary=" + strBatch_;
-                hwr.Headers["X-RequestDigest"] = GetRequestDigestToken();
-                StringBuilder _skey = new StringBuilder();
-
-                _skey.Append("--" + strBatch_ + "\r\nContent-Type: multipart/mixed; boundary=\"" + strChangeSet_ + "\"\r\nContent-Transfer-Encoding: binary\r\n\r\n");
-                string fullQuery = project.Endpoint + "/_api/" + query;
-
-                foreach (ClientObject clientObject in items)
+                if (!clientObject.Skip())
                 {
-                    if (!clientObject.Skip())
-                    {
-                        _skey.Append("--" + strChangeSet_);
-                        _skey.Append("\r\n");
-                        _skey.Append("Content-Type: application/http");
-                        _skey.Append("\r\n");
-                        _skey.Append("Content-Transfer-Encoding: binary");
-                        _skey.Append("\r\n");
-                        _skey.Append("\r\n");
-                        _skey.Append(clientObject.Method + " " + fullQuery + clientObject.Endpoint + " HTTP/1.1");
-                        _skey.Append("\r\n");
-                        _skey.Append("Content-Type: application/json" + (clientObject.IsNew ? ";odata=verbose" : ""));
-                        _skey.Append("\r\n");
-                        _skey.Append("\r\n");
-                        _skey.Append(clientObject.ToString());
-                        _skey.Append("\r\n");
-                        _skey.Append("\r\n");
-                    }
+                    _skey.Append("--" + strChangeSet_);
+                    _skey.Append("\r\n");
+                    _skey.Append("Content-Type: application/http");
+                    _skey.Append("\r\n");
+                    _skey.Append("Content-Transfer-Encoding: binary");
+                    _skey.Append("\r\n");
+                    _skey.Append("\r\n");
+                    _skey.Append(clientObject.Method + " " + fullQuery + clientObject.Endpoint + " HTTP/1.1");
+                    _skey.Append("\r\n");
+                    _skey.Append("Content-Type: application/json" + (clientObject.IsNew ? ";odata=verbose" : ""));
+                    _skey.Append("\r\n");
+                    _skey.Append("\r\n");
+                    _skey.Append(clientObject.ToString());
+                    _skey.Append("\r\n");
+                    _skey.Append("\r\n");
                 }
-                _skey.Append("--" + strChangeSet_ + "--\r\n");
-                _skey.Append("\r\n--" + strBatch_ + "--\r\n");
-
-                string result = _skey.ToString();
-                byte[] reqByte = Encoding.UTF8.GetBytes(result);
-
-                using (System.IO.Stream s = hwr.GetRequestStream())
-                {
-                    s.Write(reqByte, 0, reqByte.Length);
-                }
-                var res = hwr.GetResponse();
-                string sResponse = new StreamReader(hwr.GetResponse().GetResponseStream()).ReadToEnd();
-                ret = sResponse.Contains("200 OK");
-                hwr.Abort();
             }
-            catch (System.Exception e)
+            _skey.Append("--" + strChangeSet_ + "--\r\n");
+            _skey.Append("\r\n--" + strBatch_ + "--\r\n");
+
+            string result = _skey.ToString();
+            byte[] reqByte = Encoding.UTF8.GetBytes(result);
+
+            using (System.IO.Stream s = hwr.GetRequestStream())
             {
+                s.Write(reqByte, 0, reqByte.Length);
             }
+            var res = hwr.GetResponse();
+            string sResponse = new StreamReader(hwr.GetResponse().GetResponseStream()).ReadToEnd();
+            ret = sResponse.Contains("200 OK");
+            hwr.Abort();
             return ret;
         }
 
@@ -355,70 +345,64 @@ namespace PrinoZa
 
         private void RestRequestGetBatch(IEnumerable<ClientObject> items, List<string> ret)
         {
-            try
+            string batchGuid = Guid.NewGuid().ToString();
+            string changeSetId = Guid.NewGuid().ToString();
+
+            string strBatch = batchGuid;
+            string strBatch_ = "batch_" + strBatch;
+            string strChangeSet_ = "changeset_" + changeSetId;
+
+            Uri _host = new Uri(config.authorizeUri);
+            HttpWebRequest hwr = (HttpWebRequest)WebRequest.Create(config.authorizeUri + "/_api/$batch");
+            AuthenticateRequest(ref hwr);
+            hwr.Method = "POST";
+            hwr.SetHeader("Host", _host.Host);
+            hwr.Accept = "application/json;odata=verbose";
+            hwr.ContentType = "multipart/mixed; boundary=" + strBatch_;
+            hwr.Headers["X-RequestDigest"] = GetRequestDigestToken();
+
+            StringBuilder _skey = new StringBuilder();
+
+            _skey.Append("--" + strBatch_ + "\r\nContent-Type: multipart/mixed; boundary=\"" + strChangeSet_ + "\"\r\nContent-Transfer-Encoding: binary\r\n\r\n");
+
+            foreach (ClientObject clientObject in items)
             {
-                string batchGuid = Guid.NewGuid().ToString();
-                string changeSetId = Guid.NewGuid().ToString();
-
-                string strBatch = batchGuid;
-                string strBatch_ = "batch_" + strBatch;
-                string strChangeSet_ = "changeset_" + changeSetId;
-
-                Uri _host = new Uri(config.authorizeUri);
-                HttpWebRequest hwr = (HttpWebRequest)WebRequest.Create(config.authorizeUri + "/_api/$batch");
-                AuthenticateRequest(ref hwr);
-                hwr.Method = "POST";
-                hwr.SetHeader("Host", _host.Host);
-                hwr.Accept = "application/json;odata=verbose";
-                hwr.ContentType = "multipart/mixed; boundary=" + strBatch_;
-                hwr.Headers["X-RequestDigest"] = GetRequestDigestToken();
-
-                StringBuilder _skey = new StringBuilder();
-
-                _skey.Append("--" + strBatch_ + "\r\nContent-Type: multipart/mixed; boundary=\"" + strChangeSet_ + "\"\r\nContent-Transfer-Encoding: binary\r\n\r\n");
-
-                foreach (ClientObject clientObject in items)
-                {
-                    _skey.Append("--" + strChangeSet_);
-                    _skey.Append("\r\n");
-                    _skey.Append("Content-Type: application/http");
-                    _skey.Append("\r\n");
-                    _skey.Append("Content-Transfer-Encoding: binary");
-                    _skey.Append("\r\n");
-                    _skey.Append("\r\n");
-                    _skey.Append("POST " + clientObject.__deferred.uri + " HTTP/1.1");
-                    _skey.Append("\r\n");
-                    _skey.Append("Content-Type: application/json;odata=verbose");
-                    _skey.Append("\r\n");
-                    _skey.Append("Accept: application/json;odata=verbose");
-                    _skey.Append("\r\n");
-                    _skey.Append("\r\n");
-                }
-                _skey.Append("--" + strChangeSet_ + "--\r\n");
-                _skey.Append("\r\n--" + strBatch_ + "--\r\n");
-
-                string result = _skey.ToString();
-                byte[] reqByte = Encoding.UTF8.GetBytes(result);
-
-                using (System.IO.Stream s = hwr.GetRequestStream())
-                {
-                    s.Write(reqByte, 0, reqByte.Length);
-                }
-                HttpWebResponse response = hwr.GetResponse() as HttpWebResponse;
-                StreamReader reader = new StreamReader(hwr.GetResponse().GetResponseStream());
-                while (!reader.EndOfStream)
-                {
-                    string line = reader.ReadLine();
-                    if(line.StartsWith("{"))
-                    {
-                        ret.Add(line);
-                    }
-                }
-                hwr.Abort();
+                _skey.Append("--" + strChangeSet_);
+                _skey.Append("\r\n");
+                _skey.Append("Content-Type: application/http");
+                _skey.Append("\r\n");
+                _skey.Append("Content-Transfer-Encoding: binary");
+                _skey.Append("\r\n");
+                _skey.Append("\r\n");
+                _skey.Append("POST " + clientObject.__deferred.uri + " HTTP/1.1");
+                _skey.Append("\r\n");
+                _skey.Append("Content-Type: application/json;odata=verbose");
+                _skey.Append("\r\n");
+                _skey.Append("Accept: application/json;odata=verbose");
+                _skey.Append("\r\n");
+                _skey.Append("\r\n");
             }
-            catch (System.Exception e)
+            _skey.Append("--" + strChangeSet_ + "--\r\n");
+            _skey.Append("\r\n--" + strBatch_ + "--\r\n");
+
+            string result = _skey.ToString();
+            byte[] reqByte = Encoding.UTF8.GetBytes(result);
+
+            using (System.IO.Stream s = hwr.GetRequestStream())
             {
+                s.Write(reqByte, 0, reqByte.Length);
             }
+            HttpWebResponse response = hwr.GetResponse() as HttpWebResponse;
+            StreamReader reader = new StreamReader(hwr.GetResponse().GetResponseStream());
+            while (!reader.EndOfStream)
+            {
+                string line = reader.ReadLine();
+                if(line.StartsWith("{"))
+                {
+                    ret.Add(line);
+                }
+            }
+            hwr.Abort();
         }
 
         private Stream ReadProject(Guid pid)
@@ -489,7 +473,8 @@ namespace PrinoZa
         private QueueJob WaitJob(string json)
         {
             QueueJob ret = new QueueJob(json);
-            while (ret.PercentComplete < 100)
+            int times = 100;
+            while (ret.PercentComplete < 100 && times-- > 0)
             {
                 json = RestRequest(ret.__metadata.uri, "GET");
                 ret.UpdateJob(json);

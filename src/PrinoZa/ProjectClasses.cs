@@ -16,29 +16,23 @@ namespace PrinoZa
             public override void Update(string json)
             {
                 Items = new List<PublishedResource>();
-                try
+                JsonConvert.PopulateObject(JObject.Parse(json)["d"]["results"].ToString(), Items, ProjectConsumer.ClientObject.js);
+                ExpandoObjectConverter dsc = new ExpandoObjectConverter();
+                dynamic o = JsonConvert.DeserializeObject<ExpandoObject>(json,dsc);
+                int j = 0;
+                foreach (var l in o.d.results)
                 {
-                    JsonConvert.PopulateObject(JObject.Parse(json)["d"]["results"].ToString(), Items, ProjectConsumer.ClientObject.js);
-                    ExpandoObjectConverter dsc = new ExpandoObjectConverter();
-                    dynamic o = JsonConvert.DeserializeObject<ExpandoObject>(json,dsc);
-                    int j = 0;
-                    foreach (var l in o.d.results)
+                    var x = (IDictionary<string, object>)l;
+                    var c = Items[j++];
+                    c.Custom = new Dictionary<string, object>();
+                    foreach (var k in x)
                     {
-                        var x = (IDictionary<string, object>)l;
-                        var c = Items[j++];
-                        c.Custom = new Dictionary<string, object>();
-                        foreach (var k in x)
+                        if (k.Key.StartsWith("Custom_"))
                         {
-                            if (k.Key.StartsWith("Custom_"))
-                            {
-                                var p = k.Key.Split("_".ToCharArray());
-                                c.Custom.Add(p[0] + "_" + p[2], k.Value is IDictionary<String, object> ? ((dynamic)k.Value).results[0] : k.Value);
-                            }
+                            var p = k.Key.Split("_".ToCharArray());
+                            c.Custom.Add(p[0] + "_" + p[p.Length - 1], k.Value is IDictionary<String, object> ? ((dynamic)k.Value).results[0] : k.Value);
                         }
                     }
-                }
-                catch
-                {
                 }
             }
         }

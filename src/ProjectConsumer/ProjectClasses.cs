@@ -268,44 +268,37 @@ namespace PrinoZa
                 int i;
 
                 Items = new List<PublishedTask>();
-                try
+                JsonConvert.PopulateObject(JObject.Parse(json)["d"]["results"].ToString(), Items, ProjectConsumer.ClientObject.js);
+                // Initialize the custom field dictionaries
+                foreach (PublishedTask item in Items)
                 {
-                    JsonConvert.PopulateObject(JObject.Parse(json)["d"]["results"].ToString(), Items, ProjectConsumer.ClientObject.js);
-                    // Initialize the custom field dictionaries
-                    foreach (PublishedTask item in Items)
-                    {
-                        item.Custom = new Dictionary<string, object>();
-                    }
-
-                    //Now do the custom fields    
-                    converter = new ExpandoObjectConverter();
-                    stuff = JsonConvert.DeserializeObject<ExpandoObject>(json, converter);
-                    i = 0;
-                    foreach (dynamic eo in stuff.d.results)
-                    {
-                        //our expando object has all of the properties, we can use that to see all of the customs
-                        //everything else will get dumped into a dictionary (as expected)
-                        //We can look at it getter-style, with fully qualified property names for custom fields
-                        IDictionary<string, object> di = (IDictionary<string, object>)eo;
-
-                        //Now get all of the custom fields
-
-                        PublishedTask t = Items[i++];
-                        foreach (KeyValuePair<string, object> kvp in di)
-                        {
-                            if (kvp.Key.StartsWith("Custom_"))
-                            {
-                                string[] parts;
-                                parts = kvp.Key.Split("_".ToCharArray());
-                                t.Custom.Add(parts[0] + "_" + parts[2], (kvp.Value is IDictionary<string, object>) ? ((dynamic)kvp.Value).results[0] : kvp.Value);
-                            }
-                        }
-
-                    }
+                    item.Custom = new Dictionary<string, object>();
                 }
-                catch
+
+                //Now do the custom fields    
+                converter = new ExpandoObjectConverter();
+                stuff = JsonConvert.DeserializeObject<ExpandoObject>(json, converter);
+                i = 0;
+                foreach (dynamic eo in stuff.d.results)
                 {
-                    ;
+                    //our expando object has all of the properties, we can use that to see all of the customs
+                    //everything else will get dumped into a dictionary (as expected)
+                    //We can look at it getter-style, with fully qualified property names for custom fields
+                    IDictionary<string, object> di = (IDictionary<string, object>)eo;
+
+                    //Now get all of the custom fields
+
+                    PublishedTask t = Items[i++];
+                    foreach (KeyValuePair<string, object> kvp in di)
+                    {
+                        if (kvp.Key.StartsWith("Custom_"))
+                        {
+                            string[] parts;
+                            parts = kvp.Key.Split("_".ToCharArray());
+                            t.Custom.Add(parts[0] + "_" + parts[parts.Length - 1], (kvp.Value is IDictionary<string, object>) ? ((dynamic)kvp.Value).results[0] : kvp.Value);
+                        }
+                    }
+
                 }
             }
         }

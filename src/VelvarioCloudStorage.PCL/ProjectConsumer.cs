@@ -194,7 +194,7 @@ namespace PrinoZa
 
 			if (res.MaxUnits.Percent != 100)
 			{
-				draftRes.MaximumCapacity = (double)res.MaxUnits.Percent / 1000000;
+				draftRes.MaximumCapacity = (double)res.MaxUnits.Percent / 100;
 			}
 
 			if (res.IsMaterial() || res.IsCost())

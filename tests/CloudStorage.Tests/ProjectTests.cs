@@ -13,7 +13,7 @@ namespace CloudStorage.Tests
 
         private static ProjectConsumer Connect(string server, out ProjectServer.Site site)
         {
-            string url = server + "/sites/pwa" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string url = server + "/sites/PWA" + Guid.NewGuid().ToString("N").Substring(0, 8);
             site = ProjectServer.For(url);
             var consumer = new ProjectConsumer(new Lang()) { config = new OAuthServiceConfig(), token = new OAuthToken(), waitPublish = false };
             consumer.SetAuthorizeUri(url);
@@ -62,6 +62,7 @@ namespace CloudStorage.Tests
             Add("Build", summary, 1).addPredecessor(design, file);
             var ann = file.addResource();
             ann.Name = "Ann";
+            ann.MaxUnits = new MPPPercent(file, 200);
             var ra = design.addResourceAssignment(ann);
             ann.addResourceAssignment(ra);
             ra.Units = new MPPPercent(file, 50);
@@ -153,6 +154,9 @@ namespace CloudStorage.Tests
             Assert.Equal("Only", Read(consumer.GetDocument("Plan.mpp")).AllTasks[1].Name);
             Assert.Equal("File was deleted or moved.", Assert.Throws<Exception>(() => consumer.GetDocument("Plan")).Message);
             Assert.Equal("File was deleted or moved.", Assert.Throws<Exception>(() => consumer.GetDocument("Other.mpp")).Message);
+            string id = consumer.ListFilesInFolder(null, null).Single().Id;
+            consumer.SetCredentials("refused");
+            Assert.Throws<System.Net.WebException>(() => consumer.GetDocument(id));
         }
 
         [Fact]
@@ -183,6 +187,7 @@ namespace CloudStorage.Tests
             AssertPlan(file, "Phase");
             Assert.Equal(1, file.ProjectHeader.WeekStartDay);
             Assert.Equal(7, file.DefaultSettings.DefaultHoursInDay);
+            Assert.Equal(200, file.AllResources.Single(r => r.Name == "Ann").MaxUnits.Percent);
         }
 
         [Fact]
