@@ -713,85 +713,81 @@ namespace PrinoZa
         public void RedeemCodeForAccessToken(string accessCode, string redirectUri)
         {
             //from https://msdn.microsoft.com/en-us/library/hh243647.aspx#bk_webflowresp
-            try
+            HttpWebRequest tokenRequest = (HttpWebRequest)WebRequest.Create(config.tokenUri);
+            tokenRequest.Method = "POST";
+
+            string data = "client_id=" + config.appKey +
+                              "&redirect_uri=" + redirectUri +
+                              "&client_secret=" + config.appSecret +
+                              "&code=" + accessCode +
+                              "&grant_type=authorization_code" +
+                              "&resource=https://graph.microsoft.com";
+
+            byte[] byteArray = Encoding.UTF8.GetBytes(data);
+
+            tokenRequest.ContentType = "application/x-www-form-urlencoded";
+
+            using (Stream newStream = tokenRequest.GetRequestStream())
             {
-                HttpWebRequest tokenRequest = (HttpWebRequest)WebRequest.Create(config.tokenUri);
-                tokenRequest.Method = "POST";
-
-                string data = "client_id=" + config.appKey +
-                                  "&redirect_uri=" + redirectUri +
-                                  "&client_secret=" + config.appSecret +
-                                  "&code=" + accessCode +
-                                  "&grant_type=authorization_code" +
-                                  "&resource=https://graph.microsoft.com";
-
-                byte[] byteArray = Encoding.UTF8.GetBytes(data);
-
-                tokenRequest.ContentType = "application/x-www-form-urlencoded";
-
-                using (Stream newStream = tokenRequest.GetRequestStream())
-                {
-                    newStream.Write(byteArray, 0, byteArray.Length);
-                }
-
-                // FIRST TOKEN REQUEST FROM ACCESS CODE
-                HttpWebResponse tokenResponse = (HttpWebResponse)tokenRequest.GetResponse();
-
-                var responseJSON = new StreamReader(tokenResponse.GetResponseStream()).ReadToEnd();
-                JObject responseValues = JObject.Parse(responseJSON);
-
-
-                string refresh_token = responseValues["refresh_token"].ToString();
-                string access_token = responseValues["access_token"].ToString();
-
-
-                tokenRequest.Abort();
-
-                //info request to verify which FQDN the user's ODB resides on
-                HttpWebRequest infoRequest = (HttpWebRequest)WebRequest.Create(new Uri(new Uri(graphApiEndpoint), "../sites/root/sharepointIds/siteUrl"));
-                infoRequest.Headers["Authorization"] = "Bearer " + access_token;
-                infoRequest.Method = "GET";
-
-                HttpWebResponse infoResponse = (HttpWebResponse)infoRequest.GetResponse();
-
-                var infoResponseJSON = new StreamReader(infoResponse.GetResponseStream()).ReadToEnd();
-                responseValues = JObject.Parse(infoResponseJSON);
-                infoRequest.Abort();
-
-
-                // REDEEM REFRESH TOKEN FOR ACCESS TOKEN
-                tokenRequest = (HttpWebRequest)WebRequest.Create(config.tokenUri);
-                tokenRequest.Method = "POST";
-
-
-                data = "client_id=" + config.appKey +
-                                  "&redirect_uri=" + redirectUri +
-                                  "&client_secret=" + config.appSecret +
-                                  "&refresh_token=" + refresh_token +
-                                  "&grant_type=refresh_token" +
-                                  "&resource=https://graph.microsoft.com";
-
-                byteArray = Encoding.UTF8.GetBytes(data);
-
-                tokenRequest.ContentType = "application/x-www-form-urlencoded";
-
-                using (Stream newStream = tokenRequest.GetRequestStream())
-                {
-                    newStream.Write(byteArray, 0, byteArray.Length);
-                }
-
-                tokenResponse = (HttpWebResponse)tokenRequest.GetResponse();
-
-                responseJSON = new StreamReader(tokenResponse.GetResponseStream()).ReadToEnd();
-                responseValues = JObject.Parse(responseJSON);
-
-                token.access_token = responseValues["access_token"].ToString();
-
-
-                tokenRequest.Abort();
-
+                newStream.Write(byteArray, 0, byteArray.Length);
             }
-            catch (Exception ex) { }
+
+            // FIRST TOKEN REQUEST FROM ACCESS CODE
+            HttpWebResponse tokenResponse = (HttpWebResponse)tokenRequest.GetResponse();
+
+            var responseJSON = new StreamReader(tokenResponse.GetResponseStream()).ReadToEnd();
+            JObject responseValues = JObject.Parse(responseJSON);
+
+
+            string refresh_token = responseValues["refresh_token"].ToString();
+            string access_token = responseValues["access_token"].ToString();
+
+
+            tokenRequest.Abort();
+
+            //info request to verify which FQDN the user's ODB resides on
+            HttpWebRequest infoRequest = (HttpWebRequest)WebRequest.Create(new Uri(new Uri(graphApiEndpoint), "../sites/root/sharepointIds/siteUrl"));
+            infoRequest.Headers["Authorization"] = "Bearer " + access_token;
+            infoRequest.Method = "GET";
+
+            HttpWebResponse infoResponse = (HttpWebResponse)infoRequest.GetResponse();
+
+            var infoResponseJSON = new StreamReader(infoResponse.GetResponseStream()).ReadToEnd();
+            responseValues = JObject.Parse(infoResponseJSON);
+            infoRequest.Abort();
+
+
+            // REDEEM REFRESH TOKEN FOR ACCESS TOKEN
+            tokenRequest = (HttpWebRequest)WebRequest.Create(config.tokenUri);
+            tokenRequest.Method = "POST";
+
+
+            data = "client_id=" + config.appKey +
+                              "&redirect_uri=" + redirectUri +
+                              "&client_secret=" + config.appSecret +
+                              "&refresh_token=" + refresh_token +
+                              "&grant_type=refresh_token" +
+                              "&resource=https://graph.microsoft.com";
+
+            byteArray = Encoding.UTF8.GetBytes(data);
+
+            tokenRequest.ContentType = "application/x-www-form-urlencoded";
+
+            using (Stream newStream = tokenRequest.GetRequestStream())
+            {
+                newStream.Write(byteArray, 0, byteArray.Length);
+            }
+
+            tokenResponse = (HttpWebResponse)tokenRequest.GetResponse();
+
+            responseJSON = new StreamReader(tokenResponse.GetResponseStream()).ReadToEnd();
+            responseValues = JObject.Parse(responseJSON);
+
+            token.access_token = responseValues["access_token"].ToString();
+
+
+            tokenRequest.Abort();
+
             
         }
 

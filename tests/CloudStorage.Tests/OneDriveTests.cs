@@ -45,6 +45,8 @@ namespace CloudStorage.Tests
             Assert.True(od.TokenIsOk());
             Assert.Equal(code, od.GetUser().Name);
             Assert.Equal(GraphServer.Drives[od.token.access_token].Id, od.GetUser().Id);
+            od.config.tokenUri = StandIns.Url + "/graph/oauth2/missing";
+            Assert.Throws<System.Net.WebException>(() => od.RedeemCodeForAccessToken(code, "http://localhost/done"));
         }
 
         [Fact]
