@@ -242,7 +242,15 @@ namespace StandInServers
             }
             if (rest == "/items")
             {
-                return (200, D(new JArray(list.Items.Select(i => ItemJson(api, list, i))), true));
+                // Pages of 100 items, as SharePoint answers by default, with a __next link to the rest.
+                var after = Regex.Match(query, @"p_ID=(\d+)");
+                var page = list.Items.Where(i => !after.Success || (int)i["Id"] > int.Parse(after.Groups[1].Value)).ToList();
+                var d = D(new JArray(page.Take(100).Select(i => ItemJson(api, list, i))), true);
+                if (page.Count > 100)
+                {
+                    d["d"]["__next"] = api + "Web/Lists(guid'" + list.Id + "')/Items?%24skiptoken=Paged%3DTRUE%26p_ID%3D" + page[99]["Id"];
+                }
+                return (200, d);
             }
             if (item.Success && method == "DELETE")
             {

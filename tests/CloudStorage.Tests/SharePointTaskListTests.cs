@@ -84,14 +84,15 @@ namespace CloudStorage.Tests
         }
 
         [Fact]
-        public void OpensATaskListWhoseTitleIsGivenInOtherCase()
+        public void OpensATaskListWhoseTitleIsGivenInOtherCaseWithAllItsPages()
         {
             var sp = SharePointTests.SignIn("casing");
-            sp.SaveCreateTaskList(Saved(Plan()), "Roadmap", Plan());
+            var many = Enumerable.Range(1, 100).Select(i => "T" + i).ToArray();
+            sp.SaveCreateTaskList(Saved(Plan(many)), "Roadmap", Plan(many));
             var reader = SharePointTests.SignIn("casing");
             var plan = new MPPFile(null, true, null, false, false);
             Assert.Equal("Roadmap", reader.OpenTaskList(StandIns.Url + "/sites/casing/Lists/roadmap", plan).Name);
-            Assert.Equal(4, plan.AllTasks.Count);
+            Assert.Equal(104, plan.AllTasks.Count);
         }
 
         [Theory]

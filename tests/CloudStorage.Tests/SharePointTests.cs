@@ -131,8 +131,8 @@ namespace CloudStorage.Tests
             var file = sp.SaveCreateDocument(Text("one"), "Save.mpp", null, docs.Id);
             Assert.Equal(StandIns.Url + "/sites/save/Shared Documents/Save.mpp", file.Id);
             var folder = sp.CreateFolder("Sub", docs.Id);
-            var inner = sp.SaveCreateDocument(Text("inner"), "Inner.mpp", null, folder.Id);
-            Assert.Equal(StandIns.Url + "/sites/save/Shared Documents/Sub/Inner.mpp", inner.Id);
+            var inner = sp.SaveCreateDocument(Text("inner"), "Ann's plan.mpp", null, folder.Id);
+            Assert.Equal(StandIns.Url + "/sites/save/Shared Documents/Sub/Ann's plan.mpp", inner.Id);
             Assert.Equal("inner", Read(sp.GetDocument(inner.Id)));
 
             var saved = sp.SaveOverwriteDocument(Text("two"), file.Id);

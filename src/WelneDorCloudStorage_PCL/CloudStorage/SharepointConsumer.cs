@@ -411,7 +411,7 @@ namespace PrinoZa
 
             try
             {
-                var endpointUri = folderId + (isFolderSPO ? "/Files" : "/RootFolder/Files") + "/Add(url='" + fileName + "', overwrite=true)";
+                var endpointUri = folderId + (isFolderSPO ? "/Files" : "/RootFolder/Files") + "/Add(url='" + fileName.Replace("'", "''") + "', overwrite=true)";
                 HttpWebRequest request = (WebRequest.Create(endpointUri) as HttpWebRequest);
                 request.Headers["Overwrite"] = "T";
                 request.Headers["X-RequestDigest"] = GetRequestDigestToken();
@@ -1285,6 +1285,11 @@ namespace PrinoZa
             string retString = new StreamReader(request.GetResponse().GetResponseStream()).ReadToEnd();
             request.Abort();
             JArray d = JObject.Parse(retString)["d"]["results"] as JArray;
+            var next = JObject.Parse(retString)["d"]["__next"];
+            if (next != null)
+            {
+                d.Merge(GetListItems(next.ToString()));
+            }
             return d;
         }
 
