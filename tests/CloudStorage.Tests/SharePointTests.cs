@@ -44,6 +44,8 @@ namespace CloudStorage.Tests
             Assert.True(sp.TokenIsOk());
             Assert.Equal("connect", sp.SiteTitle);
             Assert.Equal("Megan Bowen", sp.GetUser().Name);
+            sp.config.tokenUri = StandIns.Url + "/common/oauth2/missing";
+            Assert.Throws<WebException>(() => sp.RedeemCodeForAccessToken("code", "http://localhost/back", StandIns.Url + "/sites/other"));
 
             sp.SetCredentials("not-issued");
             Assert.False(sp.TokenIsOk());

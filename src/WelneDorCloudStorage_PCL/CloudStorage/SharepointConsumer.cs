@@ -141,40 +141,36 @@ namespace PrinoZa
 
         public void RedeemCodeForAccessToken(string accessCode, string redirectUri, string sharepointSite)
         {
-            try
+            string accessToken;
+            var tokenEndpoint = config.tokenUri;
+            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(tokenEndpoint);
+
+            request.Method = "POST";
+            string requestBody = string.Format(
+                "client_id={0}&redirect_uri={1}&client_secret={2}&code={3}&grant_type=authorization_code&resource={4}",
+                Uri.EscapeDataString(config.appKey),
+                redirectUri,
+                Uri.EscapeDataString(config.appSecret),
+                accessCode,
+                GetSharePointHost(sharepointSite)
+            );
+            byte[] outputbuffer = Encoding.UTF8.GetBytes(requestBody);
+            request.ContentType = "application/x-www-form-urlencoded";
+
+            using (var stream = request.GetRequestStream())
             {
-                string accessToken;
-                var tokenEndpoint = config.tokenUri;
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(tokenEndpoint);
-
-                request.Method = "POST";
-                string requestBody = string.Format(
-                    "client_id={0}&redirect_uri={1}&client_secret={2}&code={3}&grant_type=authorization_code&resource={4}",
-                    Uri.EscapeDataString(config.appKey),
-                    redirectUri,
-                    Uri.EscapeDataString(config.appSecret),
-                    accessCode,
-                    GetSharePointHost(sharepointSite)
-                );
-                byte[] outputbuffer = Encoding.UTF8.GetBytes(requestBody);
-                request.ContentType = "application/x-www-form-urlencoded";
-
-                using (var stream = request.GetRequestStream())
-                {
-                    stream.Write(outputbuffer, 0, outputbuffer.Length);
-                }
-                var respStream = request.GetResponse().GetResponseStream();
-                StreamReader sRdr = new StreamReader(respStream);
-                var result = sRdr.ReadToEnd();
-
-                var jResult = JObject.Parse(result);
-                var sToken = jResult["access_token"];
-                accessToken = sToken.ToString();
-                request.Abort();
-                SetCredentials(accessToken);
-                SetAuthorizeUri(sharepointSite);
+                stream.Write(outputbuffer, 0, outputbuffer.Length);
             }
-            catch { }
+            var respStream = request.GetResponse().GetResponseStream();
+            StreamReader sRdr = new StreamReader(respStream);
+            var result = sRdr.ReadToEnd();
+
+            var jResult = JObject.Parse(result);
+            var sToken = jResult["access_token"];
+            accessToken = sToken.ToString();
+            request.Abort();
+            SetCredentials(accessToken);
+            SetAuthorizeUri(sharepointSite);
         }
 
         public override List<CloudItem> ListFilesInFolder(string folderId, IEnumerable<string> fileExtensions)
