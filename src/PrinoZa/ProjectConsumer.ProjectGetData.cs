@@ -103,7 +103,7 @@ namespace PrinoZa
             }
 
 
-            int i1 = 0;
+            int uniqueId = 0;
 
             guidToTask.Add(project.SummaryTaskId, file.getTaskByUniqueID(0));
             TaskGetData(file.getTaskByUniqueID(0), project.ProjectSummaryTask);
@@ -113,14 +113,14 @@ namespace PrinoZa
                 bool isNull = task.Start.Equals(DateTime.MinValue);
                 Velvario.MPPPCL.Mpp.Task tk;
 
-                i1++;
+                uniqueId++;
 
                 tk = file.addTask();
 
                 guidToTask.Add(task.Id, tk);
 
-                tk.UniqueID = i1;
-                tk.ID = i1;
+                tk.UniqueID = uniqueId;
+                tk.ID = uniqueId;
                 tk.VisibleID = tk.ID;
 
                 tk.IsNull = (bool)new MPPBool(file, isNull);
@@ -216,80 +216,79 @@ namespace PrinoZa
                 }
             }
 
-            TaskComparer comparor = new TaskComparer();
-            file.AllTasks.Sort(comparor);
+            file.AllTasks.Sort(new TaskComparer());
 
             file.TasksUniqueIDs = new SortedList();
             file.TasksIDs = new Velvario.MPPPCL.Support.Collections.SortedList<int, Velvario.MPPPCL.Mpp.Task>();
 
             int lastOutlineLevel = 0;
-            Velvario.MPPPCL.Mpp.Task firstTask = null;
+            Velvario.MPPPCL.Mpp.Task currentTask = null;
 
             for (int t = file.AllTasks.Count - 1; t >= 0; t--)
             {
-                firstTask = (Velvario.MPPPCL.Mpp.Task)file.AllTasks[t];
+                currentTask = (Velvario.MPPPCL.Mpp.Task)file.AllTasks[t];
 
                 // If duplicates, keep the LAST item
-                if (!file.TasksUniqueIDs.ContainsKey(firstTask.UniqueID))
+                if (!file.TasksUniqueIDs.ContainsKey(currentTask.UniqueID))
                 {
-                    file.TasksUniqueIDs.Add(firstTask.UniqueID, firstTask);
+                    file.TasksUniqueIDs.Add(currentTask.UniqueID, currentTask);
                 }
-                if (!file.TasksIDs.ContainsKey(firstTask.ID))
+                if (!file.TasksIDs.ContainsKey(currentTask.ID))
                 {
-                    file.TasksIDs.Add(firstTask.ID, firstTask);
+                    file.TasksIDs.Add(currentTask.ID, currentTask);
                 }
 
-                if (firstTask.IsNull)
+                if (currentTask.IsNull)
                 {
 
                     // This seems to be the only attributes which we need
                     // for this task. The rest are all defaults.
-                    firstTask.OutlineLevel = lastOutlineLevel;
-                    firstTask.Marked = firstTask.Milestone = firstTask.Critical = firstTask.HideBar = firstTask.Rollup = firstTask.Summary = new MPPBool(file, false);
-                    firstTask.BaselineDuration = firstTask.Duration = new MPPDuration(file, 0, 0);
-                    firstTask.BaselineStart = firstTask.Start = firstTask.Finish = firstTask.BaselineFinish = new MPPDate(file, file.ProjectHeader.StartDate);
-                    firstTask.Deadline = new MPPDate(file, DateTime.MinValue);
-                    firstTask.Name = "";
-                    firstTask.Priority = 0;
-                    firstTask.Type = new MPPTaskType(file, 0);
-                    firstTask.BaselineCost = firstTask.Cost = new MPPCost(file, 0L);
+                    currentTask.OutlineLevel = lastOutlineLevel;
+                    currentTask.Marked = currentTask.Milestone = currentTask.Critical = currentTask.HideBar = currentTask.Rollup = currentTask.Summary = new MPPBool(file, false);
+                    currentTask.BaselineDuration = currentTask.Duration = new MPPDuration(file, 0, 0);
+                    currentTask.BaselineStart = currentTask.Start = currentTask.Finish = currentTask.BaselineFinish = new MPPDate(file, file.ProjectHeader.StartDate);
+                    currentTask.Deadline = new MPPDate(file, DateTime.MinValue);
+                    currentTask.Name = "";
+                    currentTask.Priority = 0;
+                    currentTask.Type = new MPPTaskType(file, 0);
+                    currentTask.BaselineCost = currentTask.Cost = new MPPCost(file, 0L);
                 }
                 else
                 {
-                    lastOutlineLevel = firstTask.OutlineLevel;
+                    lastOutlineLevel = currentTask.OutlineLevel;
                 }
             }
 
             foreach (PublishedLink taskLink in project.TaskLinks.Items)
             {
-                var curRow = guidToTask[taskLink.Start.Id];
-                var curSuccessor = guidToTask[taskLink.End.Id];
+                var predecessor = guidToTask[taskLink.Start.Id];
+                var successor = guidToTask[taskLink.End.Id];
 
                 int relationType = (int)taskLink.DependencyType;
 
-                var pred = curSuccessor.addPredecessor(curRow, file);
+                var pred = successor.addPredecessor(predecessor, file);
                 pred.Type = (RelationEnum)relationType;
                 pred.Duration = new MPPDuration(file, new DateTime(0).TimeOfDay);
 
-                var sucr = curRow.addSuccessor(curSuccessor, file);
-                sucr.Type = (RelationEnum)relationType;
-                sucr.Duration = new MPPDuration(file, new DateTime(0).TimeOfDay);
+                var succ = predecessor.addSuccessor(successor, file);
+                succ.Type = (RelationEnum)relationType;
+                succ.Duration = new MPPDuration(file, new DateTime(0).TimeOfDay);
             }
 
             // Add the Resources/
 
 
-            i1 = 0;
+            uniqueId = 0;
 
             foreach (PublishedResource resource in project.ProjectResources.Items)
             {
-                i1++;
+                uniqueId++;
                 var mpp_res = file.addResource();
 
                 guidToRes.Add(resource.Id, mpp_res);
 
-                mpp_res.UniqueID = i1;
-                mpp_res.ID = i1;
+                mpp_res.UniqueID = uniqueId;
+                mpp_res.ID = uniqueId;
                 mpp_res.IsNull = false;
                 MPXCalendar cal = file.GetProjectCalendar();
 
@@ -494,15 +493,15 @@ namespace PrinoZa
 
             }
 
-            i1 = 0;
+            uniqueId = 0;
 
             foreach (PublishedAssignment assignment in project.Assignments.Items)
             {
-                i1++;
-                var key1 = assignment.Task.Id;
-                var key2 = assignment.Resource.Id;
-                var tk = guidToTask.ContainsKey(key1) ? guidToTask[key1] : null;
-                var res = guidToRes.ContainsKey(key2) ? guidToRes[key2] : null;
+                uniqueId++;
+                var taskId = assignment.Task.Id;
+                var resourceId = assignment.Resource.Id;
+                var tk = guidToTask.ContainsKey(taskId) ? guidToTask[taskId] : null;
+                var res = guidToRes.ContainsKey(resourceId) ? guidToRes[resourceId] : null;
 
                 if (tk != null)
                 {
@@ -529,7 +528,7 @@ namespace PrinoZa
                         cal = file.GetProjectCalendar();
                     }
 
-                    ra.AssignmentUniqueID = i1;
+                    ra.AssignmentUniqueID = uniqueId;
                     ra.ActualCost = new MPPCost(file, assignment.ActualCost);
                     ra.ActualFinish = new MPPDate(file, assignment.ActualFinish);
                     ra.AssignmentPeakUnits = ra.Units.Percent / 100;
@@ -552,9 +551,9 @@ namespace PrinoZa
                     ra.Work = new MPPWork(file, assignment.WorkTimeSpan);
                     ra.WorkContour = new MPPWorkContour(file, 0);
 
-                    if (!file.AssignmentsByAssignID.ContainsKey(i1))
+                    if (!file.AssignmentsByAssignID.ContainsKey(uniqueId))
                     {
-                        file.AssignmentsByAssignID.Add(i1, ra);
+                        file.AssignmentsByAssignID.Add(uniqueId, ra);
                     }
                 }
             }

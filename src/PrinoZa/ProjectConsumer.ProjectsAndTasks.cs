@@ -263,7 +263,7 @@ namespace PrinoZa
 
             public override void Update(string json)
             {
-                dynamic stuff;
+                dynamic expando;
                 ExpandoObjectConverter converter;
                 int i;
 
@@ -277,25 +277,25 @@ namespace PrinoZa
 
                 //Now do the custom fields    
                 converter = new ExpandoObjectConverter();
-                stuff = JsonConvert.DeserializeObject<ExpandoObject>(json, converter);
+                expando = JsonConvert.DeserializeObject<ExpandoObject>(json, converter);
                 i = 0;
-                foreach (dynamic eo in stuff.d.results)
+                foreach (dynamic eo in expando.d.results)
                 {
                     //our expando object has all of the properties, we can use that to see all of the customs
                     //everything else will get dumped into a dictionary (as expected)
                     //We can look at it getter-style, with fully qualified property names for custom fields
-                    IDictionary<string, object> di = (IDictionary<string, object>)eo;
+                    IDictionary<string, object> properties = (IDictionary<string, object>)eo;
 
                     //Now get all of the custom fields
 
-                    PublishedTask t = Items[i++];
-                    foreach (KeyValuePair<string, object> kvp in di)
+                    PublishedTask task = Items[i++];
+                    foreach (KeyValuePair<string, object> kvp in properties)
                     {
                         if (kvp.Key.StartsWith("Custom_"))
                         {
                             string[] parts;
                             parts = kvp.Key.Split("_".ToCharArray());
-                            t.Custom.Add(parts[0] + "_" + parts[parts.Length - 1], (kvp.Value is IDictionary<string, object>) ? ((dynamic)kvp.Value).results[0] : kvp.Value);
+                            task.Custom.Add(parts[0] + "_" + parts[parts.Length - 1], (kvp.Value is IDictionary<string, object>) ? ((dynamic)kvp.Value).results[0] : kvp.Value);
                         }
                     }
 

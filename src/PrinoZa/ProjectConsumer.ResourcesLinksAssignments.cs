@@ -17,20 +17,20 @@ namespace PrinoZa
             {
                 Items = new List<PublishedResource>();
                 JsonConvert.PopulateObject(JObject.Parse(json)["d"]["results"].ToString(), Items, ProjectConsumer.ClientObject.js);
-                ExpandoObjectConverter dsc = new ExpandoObjectConverter();
-                dynamic o = JsonConvert.DeserializeObject<ExpandoObject>(json,dsc);
-                int j = 0;
-                foreach (var l in o.d.results)
+                ExpandoObjectConverter converter = new ExpandoObjectConverter();
+                dynamic expando = JsonConvert.DeserializeObject<ExpandoObject>(json,converter);
+                int i = 0;
+                foreach (var eo in expando.d.results)
                 {
-                    var x = (IDictionary<string, object>)l;
-                    var c = Items[j++];
-                    c.Custom = new Dictionary<string, object>();
-                    foreach (var k in x)
+                    var properties = (IDictionary<string, object>)eo;
+                    var resource = Items[i++];
+                    resource.Custom = new Dictionary<string, object>();
+                    foreach (var kvp in properties)
                     {
-                        if (k.Key.StartsWith("Custom_"))
+                        if (kvp.Key.StartsWith("Custom_"))
                         {
-                            var p = k.Key.Split("_".ToCharArray());
-                            c.Custom.Add(p[0] + "_" + p[p.Length - 1], k.Value is IDictionary<String, object> ? ((dynamic)k.Value).results[0] : k.Value);
+                            var parts = kvp.Key.Split("_".ToCharArray());
+                            resource.Custom.Add(parts[0] + "_" + parts[parts.Length - 1], kvp.Value is IDictionary<String, object> ? ((dynamic)kvp.Value).results[0] : kvp.Value);
                         }
                     }
                 }
@@ -332,53 +332,53 @@ namespace PrinoZa
             public String GetRequest() { return request == null ? String.Empty : request.ToString(); }
             private void Init(DraftProject projectData)
             {
-                var tk = projectData.Tasks.Where(t => t.Custom != null && t.Custom.Count > 0).ToList();
-                var rs = projectData.ProjectResources.Where(r => r.Custom != null && r.Custom.Count > 0).ToList();
-                if (tk.Count == 0 && rs.Count == 0)
+                var customTasks = projectData.Tasks.Where(t => t.Custom != null && t.Custom.Count > 0).ToList();
+                var customResources = projectData.ProjectResources.Where(r => r.Custom != null && r.Custom.Count > 0).ToList();
+                if (customTasks.Count == 0 && customResources.Count == 0)
                     return;
                 request = new Request();
                 Guid guid = new Guid("3a609e5f-e2a1-497c-87a2-e5e8a781c096");
-                var cnstr = request.AddConstructor(guid);
+                var constructor = request.AddConstructor(guid);
                 guid = new Guid("f256f605-bb33-4d62-b206-72a06a765075");
-                Parameter p1 = new Parameter { ObjectPathId = cnstr.Id.ToString() };
-                request.AddConstructor(guid, p1);
-                var prs = request.AddProperty(cnstr, "Projects");
-                var pr = GetByGuid(prs, projectData.Id);
-                var pro = request.AddMethod(pr, "CheckOut");
-                request.AddObjectIdentityQuery(pro.Id);
-                request.AddObjectIdentityQuery(pr.Id);
+                Parameter parameter = new Parameter { ObjectPathId = constructor.Id.ToString() };
+                request.AddConstructor(guid, parameter);
+                var projects = request.AddProperty(constructor, "Projects");
+                var publishedProject = GetByGuid(projects, projectData.Id);
+                var draft = request.AddMethod(publishedProject, "CheckOut");
+                request.AddObjectIdentityQuery(draft.Id);
+                request.AddObjectIdentityQuery(publishedProject.Id);
 
-                if (tk.Count > 0)
+                if (customTasks.Count > 0)
                 {
-                    var tks = request.AddProperty(pro, "Tasks");
-                    foreach (var t in tk)
+                    var draftTasks = request.AddProperty(draft, "Tasks");
+                    foreach (var t in customTasks)
                     {
-                        var tsk = GetByGuid(tks, t.Id);
-                        AddCustomParams(tsk, t.Custom);
+                        var draftTask = GetByGuid(draftTasks, t.Id);
+                        AddCustomParams(draftTask, t.Custom);
                     }
                 }
-                if (rs.Count > 0)
+                if (customResources.Count > 0)
                 {
                     //Set Project Resource
-                    var prrs = request.AddProperty(pro, "ProjectResources");
-                    foreach (var r in rs)
+                    var draftResources = request.AddProperty(draft, "ProjectResources");
+                    foreach (var r in customResources)
                     {
-                        var prr = GetByGuid(prrs, r.Id);
-                        AddCustomParams(prr, r.Custom);
+                        var draftResource = GetByGuid(draftResources, r.Id);
+                        AddCustomParams(draftResource, r.Custom);
                     }
                 }
-                p1 = new Parameter { Type = "Boolean", Text = "true" };
-                request.AddMethod(pro, "Publish", p1);
-                request.AddObjectIdentityQuery(pro.Id);
+                parameter = new Parameter { Type = "Boolean", Text = "true" };
+                request.AddMethod(draft, "Publish", parameter);
+                request.AddObjectIdentityQuery(draft.Id);
             }
             private void AddCustomParams(Element parent, Dictionary<string, object> custom)
             {
-                List<Parameter> l = new List<Parameter>();
-                foreach (var c in custom)
+                List<Parameter> parameters = new List<Parameter>();
+                foreach (var pair in custom)
                 {
-                    l.Clear();
-                    AddCustomParameter(l, c);
-                    request.AddMethod(parent.Id, "SetCustomFieldValue", l);
+                    parameters.Clear();
+                    AddCustomParameter(parameters, pair);
+                    request.AddMethod(parent.Id, "SetCustomFieldValue", parameters);
                 }
             }
             private void AddCustomParameter(List<Parameter> parameters, KeyValuePair<string, object> pair)
@@ -390,8 +390,8 @@ namespace PrinoZa
             }
             private Element GetByGuid(Element parent, Guid guid)
             {
-                Parameter p1 = new Parameter { Type = "Guid", Text = Request.GetText(guid) };
-                return request.AddMethod(parent, "GetByGuid", p1);
+                Parameter parameter = new Parameter { Type = "Guid", Text = Request.GetText(guid) };
+                return request.AddMethod(parent, "GetByGuid", parameter);
             }
             private Parameter GetCustomParameter(object value)
             {

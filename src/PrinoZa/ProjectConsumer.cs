@@ -120,9 +120,9 @@ namespace PrinoZa
         public override CloudItem SaveOverwriteDocument(Stream content, string fileId, string contentType = null)
         {
             Guid pid = ProjectConvertFileId(fileId);
-            string nid = ProjectNameByGuid(pid);
+            string projectName = ProjectNameByGuid(pid);
             CheckStatus(pid, false);
-            SaveProject(content, nid, pid);
+            SaveProject(content, projectName, pid);
             return GetCloudItem();
         }
 
@@ -230,12 +230,12 @@ namespace PrinoZa
             try
             {
                 string uri = query.ToLowerInvariant().StartsWith(config.authorizeUri.ToLowerInvariant()) ? query : config.authorizeUri + "/_api/" + query;
-                Uri _host = new Uri(config.authorizeUri);
+                Uri hostUri = new Uri(config.authorizeUri);
                 HttpWebRequest hwr = (HttpWebRequest)WebRequest.Create(uri);
                 hwr.Method = type;
                 hwr.Headers["X-RequestDigest"] = GetRequestDigestToken();
                 AuthenticateRequest(ref hwr);
-                hwr.SetHeader("Host", _host.Host);
+                hwr.SetHeader("Host", hostUri.Host);
                 if (type == "PATCH")
                 {
                     hwr.Headers["IF-MATCH"] = "*";
@@ -259,7 +259,7 @@ namespace PrinoZa
                     }
                 }
 
-                var res = hwr.GetResponse();
+                hwr.GetResponse();
                 ret = new StreamReader(hwr.GetResponse().GetResponseStream()).ReadToEnd();
                 hwr.Abort();
             }
@@ -273,56 +273,55 @@ namespace PrinoZa
         {
             bool ret = false;
             string batchGuid = Guid.NewGuid().ToString();
-            string changeSetId = Guid.NewGuid().ToString();
+            string changeSetGuid = Guid.NewGuid().ToString();
 
-            string strBatch = batchGuid;
-            string strBatch_ = "batch_" + strBatch;
-            string strChangeSet_ = "changeset_" + changeSetId;
+            string batchId = "batch_" + batchGuid;
+            string changeSetId = "changeset_" + changeSetGuid;
 
-            Uri _host = new Uri(config.authorizeUri);
+            Uri hostUri = new Uri(config.authorizeUri);
             HttpWebRequest hwr = (HttpWebRequest)WebRequest.Create(config.authorizeUri + "/_api/$batch");
             AuthenticateRequest(ref hwr);
             hwr.Method = "POST";
-            hwr.SetHeader("Host", _host.Host);
-            hwr.ContentType = "multipart/mixed; boundary=" + strBatch_;
+            hwr.SetHeader("Host", hostUri.Host);
+            hwr.ContentType = "multipart/mixed; boundary=" + batchId;
             hwr.Headers["X-RequestDigest"] = GetRequestDigestToken();
-            StringBuilder _skey = new StringBuilder();
+            StringBuilder odataPayload = new StringBuilder();
 
-            _skey.Append("--" + strBatch_ + "\r\nContent-Type: multipart/mixed; boundary=\"" + strChangeSet_ + "\"\r\nContent-Transfer-Encoding: binary\r\n\r\n");
+            odataPayload.Append("--" + batchId + "\r\nContent-Type: multipart/mixed; boundary=\"" + changeSetId + "\"\r\nContent-Transfer-Encoding: binary\r\n\r\n");
             string fullQuery = project.Endpoint + "/_api/" + query;
 
             foreach (ClientObject clientObject in items)
             {
                 if (!clientObject.Skip())
                 {
-                    _skey.Append("--" + strChangeSet_);
-                    _skey.Append("\r\n");
-                    _skey.Append("Content-Type: application/http");
-                    _skey.Append("\r\n");
-                    _skey.Append("Content-Transfer-Encoding: binary");
-                    _skey.Append("\r\n");
-                    _skey.Append("\r\n");
-                    _skey.Append(clientObject.Method + " " + fullQuery + clientObject.Endpoint + " HTTP/1.1");
-                    _skey.Append("\r\n");
-                    _skey.Append("Content-Type: application/json" + (clientObject.IsNew ? ";odata=verbose" : ""));
-                    _skey.Append("\r\n");
-                    _skey.Append("\r\n");
-                    _skey.Append(clientObject.ToString());
-                    _skey.Append("\r\n");
-                    _skey.Append("\r\n");
+                    odataPayload.Append("--" + changeSetId);
+                    odataPayload.Append("\r\n");
+                    odataPayload.Append("Content-Type: application/http");
+                    odataPayload.Append("\r\n");
+                    odataPayload.Append("Content-Transfer-Encoding: binary");
+                    odataPayload.Append("\r\n");
+                    odataPayload.Append("\r\n");
+                    odataPayload.Append(clientObject.Method + " " + fullQuery + clientObject.Endpoint + " HTTP/1.1");
+                    odataPayload.Append("\r\n");
+                    odataPayload.Append("Content-Type: application/json" + (clientObject.IsNew ? ";odata=verbose" : ""));
+                    odataPayload.Append("\r\n");
+                    odataPayload.Append("\r\n");
+                    odataPayload.Append(clientObject.ToString());
+                    odataPayload.Append("\r\n");
+                    odataPayload.Append("\r\n");
                 }
             }
-            _skey.Append("--" + strChangeSet_ + "--\r\n");
-            _skey.Append("\r\n--" + strBatch_ + "--\r\n");
+            odataPayload.Append("--" + changeSetId + "--\r\n");
+            odataPayload.Append("\r\n--" + batchId + "--\r\n");
 
-            string result = _skey.ToString();
+            string result = odataPayload.ToString();
             byte[] reqByte = Encoding.UTF8.GetBytes(result);
 
             using (System.IO.Stream s = hwr.GetRequestStream())
             {
                 s.Write(reqByte, 0, reqByte.Length);
             }
-            var res = hwr.GetResponse();
+            hwr.GetResponse();
             string sResponse = new StreamReader(hwr.GetResponse().GetResponseStream()).ReadToEnd();
             ret = sResponse.Contains("200 OK");
             hwr.Abort();
@@ -332,13 +331,13 @@ namespace PrinoZa
         private string[] RestRequestGetBatch(List<ClientObject> items)
         {
             List<string> ret = new List<string>();
-            int rang = 900; // http://sharepoint.stackexchange.com/questions/28203/100-sharepoint-2013-batch-request-limit-of-changesets
+            int batchSize = 900; // http://sharepoint.stackexchange.com/questions/28203/100-sharepoint-2013-batch-request-limit-of-changesets
             IEnumerable<ClientObject> current = items.AsEnumerable();
             while (current.Any())
             {
-                IEnumerable<ClientObject> cso = current.Take(rang);
-                current = current.Skip(rang);
-                RestRequestGetBatch(cso, ret);
+                IEnumerable<ClientObject> batch = current.Take(batchSize);
+                current = current.Skip(batchSize);
+                RestRequestGetBatch(batch, ret);
             }
             return ret.ToArray();
         }
@@ -346,53 +345,52 @@ namespace PrinoZa
         private void RestRequestGetBatch(IEnumerable<ClientObject> items, List<string> ret)
         {
             string batchGuid = Guid.NewGuid().ToString();
-            string changeSetId = Guid.NewGuid().ToString();
+            string changeSetGuid = Guid.NewGuid().ToString();
 
-            string strBatch = batchGuid;
-            string strBatch_ = "batch_" + strBatch;
-            string strChangeSet_ = "changeset_" + changeSetId;
+            string batchId = "batch_" + batchGuid;
+            string changeSetId = "changeset_" + changeSetGuid;
 
-            Uri _host = new Uri(config.authorizeUri);
+            Uri hostUri = new Uri(config.authorizeUri);
             HttpWebRequest hwr = (HttpWebRequest)WebRequest.Create(config.authorizeUri + "/_api/$batch");
             AuthenticateRequest(ref hwr);
             hwr.Method = "POST";
-            hwr.SetHeader("Host", _host.Host);
+            hwr.SetHeader("Host", hostUri.Host);
             hwr.Accept = "application/json;odata=verbose";
-            hwr.ContentType = "multipart/mixed; boundary=" + strBatch_;
+            hwr.ContentType = "multipart/mixed; boundary=" + batchId;
             hwr.Headers["X-RequestDigest"] = GetRequestDigestToken();
 
-            StringBuilder _skey = new StringBuilder();
+            StringBuilder odataPayload = new StringBuilder();
 
-            _skey.Append("--" + strBatch_ + "\r\nContent-Type: multipart/mixed; boundary=\"" + strChangeSet_ + "\"\r\nContent-Transfer-Encoding: binary\r\n\r\n");
+            odataPayload.Append("--" + batchId + "\r\nContent-Type: multipart/mixed; boundary=\"" + changeSetId + "\"\r\nContent-Transfer-Encoding: binary\r\n\r\n");
 
             foreach (ClientObject clientObject in items)
             {
-                _skey.Append("--" + strChangeSet_);
-                _skey.Append("\r\n");
-                _skey.Append("Content-Type: application/http");
-                _skey.Append("\r\n");
-                _skey.Append("Content-Transfer-Encoding: binary");
-                _skey.Append("\r\n");
-                _skey.Append("\r\n");
-                _skey.Append("POST " + clientObject.__deferred.uri + " HTTP/1.1");
-                _skey.Append("\r\n");
-                _skey.Append("Content-Type: application/json;odata=verbose");
-                _skey.Append("\r\n");
-                _skey.Append("Accept: application/json;odata=verbose");
-                _skey.Append("\r\n");
-                _skey.Append("\r\n");
+                odataPayload.Append("--" + changeSetId);
+                odataPayload.Append("\r\n");
+                odataPayload.Append("Content-Type: application/http");
+                odataPayload.Append("\r\n");
+                odataPayload.Append("Content-Transfer-Encoding: binary");
+                odataPayload.Append("\r\n");
+                odataPayload.Append("\r\n");
+                odataPayload.Append("POST " + clientObject.__deferred.uri + " HTTP/1.1");
+                odataPayload.Append("\r\n");
+                odataPayload.Append("Content-Type: application/json;odata=verbose");
+                odataPayload.Append("\r\n");
+                odataPayload.Append("Accept: application/json;odata=verbose");
+                odataPayload.Append("\r\n");
+                odataPayload.Append("\r\n");
             }
-            _skey.Append("--" + strChangeSet_ + "--\r\n");
-            _skey.Append("\r\n--" + strBatch_ + "--\r\n");
+            odataPayload.Append("--" + changeSetId + "--\r\n");
+            odataPayload.Append("\r\n--" + batchId + "--\r\n");
 
-            string result = _skey.ToString();
+            string result = odataPayload.ToString();
             byte[] reqByte = Encoding.UTF8.GetBytes(result);
 
             using (System.IO.Stream s = hwr.GetRequestStream())
             {
                 s.Write(reqByte, 0, reqByte.Length);
             }
-            HttpWebResponse response = hwr.GetResponse() as HttpWebResponse;
+            hwr.GetResponse();
             StreamReader reader = new StreamReader(hwr.GetResponse().GetResponseStream());
             while (!reader.EndOfStream)
             {
@@ -444,17 +442,15 @@ namespace PrinoZa
             if (Version != Versions.Online)
             {
                 ProjectWaitPublish();
-                CSOM restRequest = new CSOM(this.project.Draft);
-                string req = restRequest.GetRequest();
-                string resp = CSOMRequest(req);
+                CSOM csomRequest = new CSOM(this.project.Draft);
+                string req = csomRequest.GetRequest();
+                CSOMRequest(req);
             }
         }
 
         private void ProjectWaitPublish()
         {
-            {
-                ProjectWaitJob(project.Id, true, "IsCheckedOut", "False");
-            }
+            ProjectWaitJob(project.Id, true, "IsCheckedOut", "False");
         }
 
         private bool ProjectDelete(Guid id, bool wait = true)
