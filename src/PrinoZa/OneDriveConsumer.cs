@@ -53,7 +53,7 @@ namespace PrinoZa
         {
             var items = new List<CloudItem>();
 
-            bool retList = folderId.StartsWith("remote", StringComparison.OrdinalIgnoreCase);
+            bool isRemote = folderId.StartsWith("remote", StringComparison.OrdinalIgnoreCase);
 
             HttpWebRequest listReq;
 
@@ -61,7 +61,7 @@ namespace PrinoZa
                 listReq = (HttpWebRequest)WebRequest.Create(graphApiEndpoint + "drive/root/children");
             else if (folderId == "drive/sharedWithMe")
                 listReq = (HttpWebRequest)WebRequest.Create(graphApiEndpoint + folderId);
-            else if (retList)
+            else if (isRemote)
                 listReq = (HttpWebRequest)WebRequest.Create(graphApiEndpoint + GetIdPlaceholderForRemoteFiles(folderId) + "/children");
             else
                 listReq = (HttpWebRequest)WebRequest.Create(graphApiEndpoint + "drive/items/" + folderId + "/children");
@@ -162,10 +162,10 @@ namespace PrinoZa
 
         public override Stream GetDocument(string fileId)
         {
-            bool retList = fileId.StartsWith("remote", StringComparison.OrdinalIgnoreCase);
+            bool isRemote = fileId.StartsWith("remote", StringComparison.OrdinalIgnoreCase);
             string constructedUri = "";
 
-            if (retList)
+            if (isRemote)
             {
                 constructedUri = graphApiEndpoint + GetIdPlaceholderForRemoteFiles(fileId);
             }
@@ -179,7 +179,7 @@ namespace PrinoZa
             contentReq.Headers["Authorization"] = "Bearer " + token.access_token;
             contentReq.Method = "GET";
 
-            if (retList) // if shared file
+            if (isRemote) // if shared file
             {
 
                 HttpWebResponse contentResp = (HttpWebResponse)contentReq.GetResponse();
@@ -189,14 +189,14 @@ namespace PrinoZa
                 JObject contentRespFile = JObject.Parse(contentRespJson);
 
 
-                string mimeType = contentRespFile["@microsoft.graph.downloadUrl"]?.ToString();
+                string downloadUrl = contentRespFile["@microsoft.graph.downloadUrl"]?.ToString();
 
-                if (mimeType != null)
+                if (downloadUrl != null)
                 {
                     contentReq.Abort();
 
                     // download file
-                    contentReq = (HttpWebRequest)WebRequest.Create(mimeType);
+                    contentReq = (HttpWebRequest)WebRequest.Create(downloadUrl);
                     contentReq.Headers["Authorization"] = "Bearer " + token.access_token;
                     contentReq.Method = "GET";
 
@@ -214,10 +214,10 @@ namespace PrinoZa
 
         public override int GetFileSize(string fileId)
         {
-            bool retList = fileId.StartsWith("remote", StringComparison.OrdinalIgnoreCase);
+            bool isRemote = fileId.StartsWith("remote", StringComparison.OrdinalIgnoreCase);
             string constructedUri = "";
 
-            if (retList) {
+            if (isRemote) {
                 constructedUri = graphApiEndpoint + GetIdPlaceholderForRemoteFiles(fileId) + "/";
             }
             else
@@ -246,10 +246,10 @@ namespace PrinoZa
         
         public override CloudItem GetFileMetadata(string fileId)
         {
-            bool retList = fileId.StartsWith("remote", StringComparison.OrdinalIgnoreCase);
+            bool isRemote = fileId.StartsWith("remote", StringComparison.OrdinalIgnoreCase);
             string constructedUri = "";
 
-            if (retList)
+            if (isRemote)
             {
                 constructedUri = graphApiEndpoint + GetIdPlaceholderForRemoteFiles(fileId) + "/";
             }
@@ -270,7 +270,7 @@ namespace PrinoZa
 
             var metaData = parseMetadataJObject(metaRespFile);
 
-            if (retList) {
+            if (isRemote) {
                 metaData.Id = metaData.UniqueId = fileId;
             }
 

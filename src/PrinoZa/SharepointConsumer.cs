@@ -303,12 +303,12 @@ namespace PrinoZa
             }
             catch (System.Net.WebException)
             {
-                SetFields(); // let's clear whatever credentials we have
+                ClearCredentials(); // let's clear whatever credentials we have
                 return false;
             }
             catch (System.Exception)
             {
-                SetFields();
+                ClearCredentials();
                 return false;
             }
             finally
@@ -320,7 +320,7 @@ namespace PrinoZa
             return true;
         }
 
-        private void SetFields()
+        private void ClearCredentials()
         {
             token.access_token = null;
             FedAuth = null;
@@ -686,19 +686,19 @@ namespace PrinoZa
                     if (response.StatusCode == HttpStatusCode.Created)
                     {
                         JObject result = JObject.Parse(new StreamReader(response.GetResponseStream()).ReadToEnd());
-                        var temp2 = result?["d"]?["Files"]?["__deferred"]?["uri"]?.ToString() ?? "";
-                        var temp3 = result?["d"]?["TimeLastModified"]?.ToString() ?? "";
+                        var filesUri = result?["d"]?["Files"]?["__deferred"]?["uri"]?.ToString() ?? "";
+                        var dateModified = result?["d"]?["TimeLastModified"]?.ToString() ?? "";
                         return new CloudItem()
                         {
                             Name = result?["d"]?["Name"]?.ToString() ?? "",
-                            Id = temp2,
-                            UniqueId = temp2,
+                            Id = filesUri,
+                            UniqueId = filesUri,
                             cloudConsumer = name,
                             fileVersion = "1",
-                            lastEdited = temp3,
-                            lastEditedDate = CloudUtils.GetLastEditedDate(temp3),
+                            lastEdited = dateModified,
+                            lastEditedDate = CloudUtils.GetLastEditedDate(dateModified),
                             lastEditor = result?["LastModifiedBy"]?["Name"]?.ToString() ?? "",
-                            FullPath = temp2,
+                            FullPath = filesUri,
                             isFolder = true
                         };
                     }
@@ -767,7 +767,7 @@ namespace PrinoZa
                 var onlySiteFileUrl = urlParam.Substring(urlParam.LastIndexOf("://", StringComparison.Ordinal) + 2);
                 var siteUri = urlParam.Remove(urlParam.LastIndexOf("://", StringComparison.Ordinal)).TrimEnd('/');
                 if (!String.IsNullOrEmpty(config.authorizeUri) && !IsSameServer(config.authorizeUri, siteUri))
-                    SetFields(); // sign-in data belongs to the previous server only
+                    ClearCredentials(); // sign-in data belongs to the previous server only
                 SetAuthorizeUri(siteUri);
                 return new CloudItem()
                 {
@@ -883,8 +883,8 @@ namespace PrinoZa
                     var err = e.Response as HttpWebResponse;
                     if (err != null && err.StatusCode == HttpStatusCode.NotFound)
                     {
-                        string udlListRelPath = GetListRelativePath(listUrl);
-                        request = (HttpWebRequest)WebRequest.Create(config.authorizeUri + "/_api/web/GetList('" + udlListRelPath + "')");
+                        string listRelativePath = GetListRelativePath(listUrl);
+                        request = (HttpWebRequest)WebRequest.Create(config.authorizeUri + "/_api/web/GetList('" + listRelativePath + "')");
                         AuthenticateRequest(ref request);
                         request.Method = "GET";
                         request.Accept = "application/json;odata=verbose";
@@ -910,27 +910,27 @@ namespace PrinoZa
                     {
                         if (listField["InternalName"].Type == JTokenType.Null)
                             continue;
-                        if (((string)listField["InternalName"]).ToString() == "Notes")
+                        if ((string)listField["InternalName"] == "Notes")
                         {
                             hasNotes = true;
                             continue;
                         }
-                        if (((string)listField["InternalName"]).ToString() == "TaskUID")
+                        if ((string)listField["InternalName"] == "TaskUID")
                         {
                             hasTaskUid = true;
                             continue;
                         }
-                        if (((string)listField["InternalName"]).ToString() == "Work")
+                        if ((string)listField["InternalName"] == "Work")
                         {
                             hasWork = true;
                             continue;
                         }
-                        if (((string)listField["InternalName"]).ToString() == "Sprint")
+                        if ((string)listField["InternalName"] == "Sprint")
                         {
                             hasSprint = true;
                             continue;
                         }
-                        if (((string)listField["InternalName"]).ToString() == "Sprint_x0020_Finish")
+                        if ((string)listField["InternalName"] == "Sprint_x0020_Finish")
                         {
                             hasSprintFinish = true;
                             continue;
@@ -942,14 +942,14 @@ namespace PrinoZa
                     (hasNotes ? "Notes," : "") + (hasTaskUid ? "TaskUID," : "") + (hasWork ? "Work," : "") + (hasSprint ? "Sprint," : "") + (hasSprintFinish ? "Sprint_x0020_Finish," : "") +
                     "ID,ParentID/Id&" +
                     "$expand=ParentID,AssignedTo/Id";
-                JArray items2 = null;
+                JArray listItems = null;
                 try
                 {
-                    items2 = GetListItems(getListEndpoint);
+                    listItems = GetListItems(getListEndpoint);
                 }
                 catch (Exception)
                 {
-                    items2 = GetListItems(getListEndpoint.Replace(",ParentID/Id", "").Replace("ParentID,", ""));
+                    listItems = GetListItems(getListEndpoint.Replace(",ParentID/Id", "").Replace("ParentID,", ""));
                     hasParentID = false;
                 }
 
@@ -966,7 +966,7 @@ namespace PrinoZa
                     HasSprintFinish = hasSprintFinish,
                     HasParentID = hasParentID
                 };
-                TaskList.GenerateMppFromTaskList(items2);
+                TaskList.GenerateMppFromTaskList(listItems);
                 TaskList.ListItemEntityType = TaskList.GetItemTypeForListTitle();
                 TaskList.SiteUsers = GetAllUsersDictionary();
 
@@ -1072,8 +1072,7 @@ namespace PrinoZa
 
                 string batchGuid = Guid.NewGuid().ToString(), changeSetGuid = Guid.NewGuid().ToString();
 
-                var boundary = batchGuid;
-                var batchId = "batch_" + boundary;
+                var batchId = "batch_" + batchGuid;
                 var changeSetId = "changeset_" + changeSetGuid;
                 var hostUri = new Uri(config.authorizeUri);
 
@@ -1118,16 +1117,16 @@ namespace PrinoZa
                     stream.Write(buffer, 0, buffer.Length);
                 using (StreamReader sr = new StreamReader(((HttpWebResponse)request.GetResponse()).GetResponseStream()))
                 {
-                    var r = sr.ReadToEnd();
+                    sr.ReadToEnd();
                 }
                 request.Abort();
                 //we need to cache the tasks for now for two reasons:
                 //the JSON before creation has no Task IDs, which we need irl
                 //currently we're refetching the list...
                 getListEndpoint = config.authorizeUri + "/_api/web/lists/GetByTitle('" + listTitle + "')/items";
-                JArray items2 = GetListItems(getListEndpoint); //incompatible with v2016 security restrictions..
+                JArray listItems = GetListItems(getListEndpoint); //incompatible with v2016 security restrictions..
                 TaskList.TasksAPIUrls = new Dictionary<string, string>();//reset
-                foreach (var item in items2)
+                foreach (var item in listItems)
                 {
                     TaskList.TasksAPIUrls.Add(item["__metadata"]["uri"].ToString(), item["__metadata"]["id"].ToString());
                 }
@@ -1183,8 +1182,7 @@ namespace PrinoZa
                 var getListEndpoint = GetListApiUrlFromTitle(title) + "/fields";
                 string batchGuid = Guid.NewGuid().ToString(), changeSetGuid = Guid.NewGuid().ToString();
 
-                var boundary = batchGuid;
-                var batchId = "batch_" + boundary;
+                var batchId = "batch_" + batchGuid;
                 var changeSetId = "changeset_" + changeSetGuid;
                 var hostUri = new Uri(config.authorizeUri);
 
@@ -1255,7 +1253,7 @@ namespace PrinoZa
                 var users = d["d"]["results"];
                 foreach (var user in users)
                 {
-                    var title = ((string)user["Title"]).ToString();
+                    var title = (string)user["Title"];
                     if (!list.ContainsKey(title))
                         list.Add(title, (int)user["Id"]);
                 }
@@ -1394,8 +1392,7 @@ namespace PrinoZa
         {
             string batchGuid = Guid.NewGuid().ToString(), changeSetGuid = Guid.NewGuid().ToString();
 
-            var boundary = batchGuid;
-            var batchId = "batch_" + boundary;
+            var batchId = "batch_" + batchGuid;
             var changeSetId = "changeset_" + changeSetGuid;
             var hostUri = new Uri(config.authorizeUri);
 
