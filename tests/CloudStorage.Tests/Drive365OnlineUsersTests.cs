@@ -28,7 +28,7 @@ namespace CloudStorage.Tests
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
-        public void D7_FilePassesToTheSecondUserAfterTheFirstStops(bool useTimer)
+        public void FilePassesToTheSecondUserAfterTheFirstStops(bool useTimer)
         {
             var mppId = Guid.NewGuid().ToString();
             var first = Client("first@example.com", useTimer);

@@ -25,7 +25,7 @@ namespace CloudStorage.Tests
         }
 
         [Fact]
-        public void D1_SubscriptionIsRefusedAndSignOutForgetsCredentials()
+        public void SubscriptionIsRefusedAndSignOutForgetsCredentials()
         {
             var consumer = Consumer("d1@example.com");
             Assert.True(consumer.IsLoggedIn());
@@ -39,7 +39,7 @@ namespace CloudStorage.Tests
         }
 
         [Fact]
-        public void D2_BrowseListsTheFolderFilteredByExtension()
+        public void BrowseListsTheFolderFilteredByExtension()
         {
             var consumer = Consumer("d2@example.com");
             var root = consumer.getRootFolderId();
@@ -51,7 +51,7 @@ namespace CloudStorage.Tests
         }
 
         [Fact]
-        public async Task D3_OpenByRestBySoapWhenRestFailsAndAsync()
+        public async Task OpenByRestBySoapWhenRestFailsAndAsync()
         {
             var consumer = Consumer("d3@example.com");
             var item = Save(consumer, "open.mpp", 1, 2, 3);
@@ -69,7 +69,7 @@ namespace CloudStorage.Tests
         }
 
         [Fact]
-        public void D4_SaveNewThenSaveOverOnTheBetaService()
+        public void SaveNewThenSaveOverOnTheBetaService()
         {
             var consumer = Consumer("d4@example.com", true);
             var created = Save(consumer, "save.mpp", 1);
@@ -80,7 +80,7 @@ namespace CloudStorage.Tests
         }
 
         [Fact]
-        public void D5_RenameThenDelete()
+        public void RenameThenDelete()
         {
             var consumer = Consumer("d5@example.com");
             var item = Save(consumer, "old.mpp", 1);
@@ -91,7 +91,7 @@ namespace CloudStorage.Tests
         }
 
         [Fact]
-        public void D6_UserLogOutEndpointAndNames()
+        public void UserLogOutEndpointAndNames()
         {
             var consumer = Consumer("d6@example.com");
             Assert.Equal("d6@example.com", consumer.GetUser().email);
@@ -101,7 +101,7 @@ namespace CloudStorage.Tests
         }
 
         [Fact]
-        public void B1_ShareLinkGivesBackTheFile()
+        public void ShareLinkGivesBackTheFile()
         {
             var consumer = Consumer("b1@example.com");
             var item = Save(consumer, "shared.mpp", 1);

@@ -38,7 +38,7 @@ namespace CloudStorage.Tests
         }
 
         [Fact]
-        public void O1_SignInRedeemsCodeAndReadsUser()
+        public void SignInRedeemsCodeAndReadsUser()
         {
             string code = "alice" + Guid.NewGuid().ToString("N");
             var od = SignIn(code);
@@ -60,7 +60,7 @@ namespace CloudStorage.Tests
         }
 
         [Fact]
-        public void O2_BrowseListsFoldersFirstFilteredWithSharedFolders()
+        public void BrowseListsFoldersFirstFilteredWithSharedFolders()
         {
             var od = SignIn();
             var bob = SignIn();
@@ -82,7 +82,7 @@ namespace CloudStorage.Tests
         }
 
         [Fact]
-        public void O3_OpenOwnAndSharedFiles()
+        public void OpenOwnAndSharedFiles()
         {
             var od = SignIn();
             var bob = SignIn();
@@ -103,7 +103,7 @@ namespace CloudStorage.Tests
         }
 
         [Fact]
-        public void O4_SaveNewIntoRootAndFolder()
+        public void SaveNewIntoRootAndFolder()
         {
             var od = SignIn();
             var folder = od.CreateFolder("Plans");
@@ -118,7 +118,7 @@ namespace CloudStorage.Tests
         }
 
         [Fact]
-        public void O5_SaveOverReplacesBytes()
+        public void SaveOverReplacesBytes()
         {
             var od = SignIn();
             var file = Save(od, "plan.mpp", "v1");
@@ -131,7 +131,7 @@ namespace CloudStorage.Tests
         }
 
         [Fact]
-        public void O6_RenameDeleteAndNewFolder()
+        public void RenameDeleteAndNewFolder()
         {
             var od = SignIn();
             var file = Save(od, "old.mpp", "x");
@@ -175,7 +175,7 @@ namespace CloudStorage.Tests
         }
 
         [Fact]
-        public void O7_SignOutPersonalAndBusiness()
+        public void SignOutPersonalAndBusiness()
         {
             var od = SignIn();
             Assert.Equal("OneDrive", od.name);
@@ -195,7 +195,7 @@ namespace CloudStorage.Tests
         }
 
         [Fact]
-        public void B1_ShareLinkOpensTheFile()
+        public void ShareLinkOpensTheFile()
         {
             var od = SignIn();
             var file = Save(od, "plan.mpp", "linked");

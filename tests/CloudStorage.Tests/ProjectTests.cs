@@ -86,7 +86,7 @@ namespace CloudStorage.Tests
         }
 
         [Fact]
-        public void P1_ListsProjectsWithMetadataAndPickerNameByVersion()
+        public void ListsProjectsWithMetadataAndPickerNameByVersion()
         {
             Connect(StandIns.Url, out var site);
             site.Add(Guid.NewGuid(), "Alpha", start);
@@ -101,7 +101,7 @@ namespace CloudStorage.Tests
         }
 
         [Fact]
-        public void P2_OpensProjectAsMppWithOutlineLinksResourcesAndCustomFields()
+        public void OpensProjectAsMppWithOutlineLinksResourcesAndCustomFields()
         {
             var consumer = Connect(StandIns.Url, out var site);
             var text = new ProjectServer.Field("Code", "Task");
@@ -160,7 +160,7 @@ namespace CloudStorage.Tests
         }
 
         [Fact]
-        public void P5_RenamesWithCorrectedNameThenDeletes()
+        public void RenamesWithCorrectedNameThenDeletes()
         {
             var consumer = Connect(StandIns.Url, out var site);
             site.Add(Guid.NewGuid(), "Plan", start);
@@ -175,7 +175,7 @@ namespace CloudStorage.Tests
         }
 
         [Fact]
-        public void P3_SavesNewProjectOnOnlineAndReadsItBack()
+        public void SavesNewProjectOnOnlineAndReadsItBack()
         {
             var consumer = Connect(StandIns.Url, out var site);
 
@@ -191,7 +191,7 @@ namespace CloudStorage.Tests
         }
 
         [Fact]
-        public void P3_SavesNewProjectOnServer2016WithEnterpriseTextField()
+        public void SavesNewProjectOnServer2016WithEnterpriseTextField()
         {
             var consumer = Connect(StandIns.Server2016Url, out var site);
             var code = new ProjectServer.Field("Code", "Task");
@@ -209,7 +209,7 @@ namespace CloudStorage.Tests
         }
 
         [Fact]
-        public void P4_SavesOverProjectButNotOverCheckedOutOne()
+        public void SavesOverProjectButNotOverCheckedOutOne()
         {
             var consumer = Connect(StandIns.Url, out var site);
             var old = site.Add(Guid.NewGuid(), "Plan", start);
