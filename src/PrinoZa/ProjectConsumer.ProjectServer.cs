@@ -348,11 +348,11 @@ namespace PrinoZa
 
 			ProjectGetItem(project.ProjectSummaryTask, false);
 		}
-		private void ProjectGetItem(ClientObject item, Boolean sendRequeest = false)
+		private void ProjectGetItem(ClientObject item, Boolean sendRequest = false)
 		{
 			project.Items.Add(item);
 
-			if (sendRequeest)
+			if (sendRequest)
 			{
 				String json = RestRequest(item.__deferred.uri, project.Method);
 				item.Update(json);
