@@ -52,7 +52,7 @@ namespace PrinoZa
             this.UseBetaService = useBetaService || useLocalBetaService;
             this.UseLocalBetaService = useLocalBetaService;
             httpClient = new HttpClient();
-            if (useBetaService)
+            if (UseBetaService)
             {
                 httpClient.BaseAddress = new Uri(AtServiceBaseAddress(ApiDrive365Beta));
             }
@@ -148,7 +148,7 @@ namespace PrinoZa
             {
                 client.ListFilesInOrganizationFolderAsync(this.Credentials.Email, this.Credentials.Token, this.UseBetaService, folderId);
             });
-            evt.WaitOne(30000);
+            WaitThenClose(evt, client);
             if (innerException != null)
             {
                 throw innerException;
@@ -327,7 +327,7 @@ namespace PrinoZa
             {
                 client.GetRootFolderIdAsync(Credentials.Email, Credentials.Token, this.UseBetaService);
             });
-            evt.WaitOne(30000);
+            WaitThenClose(evt, client);
             if (innerException != null)
             {
                 throw innerException;
@@ -352,7 +352,7 @@ namespace PrinoZa
             {
                 client.SaveOverwriteDocumentAsync(Credentials.Email, Credentials.Token, this.UseBetaService, ReadFully(content), fileId, contentType);
             });
-            evt.WaitOne(30000);
+            WaitThenClose(evt, client);
             if (innerException != null)
             {
                 throw innerException;
@@ -386,7 +386,7 @@ namespace PrinoZa
             {
                 client.SaveCreateDocumentOrgAsync(Credentials.Email, Credentials.Token, this.UseBetaService, ReadFully(content), fileName, contentType, folderId);
             });
-            evt.WaitOne(30000);
+            WaitThenClose(evt, client);
             if (innerException != null)
             {
                 throw innerException;
@@ -411,6 +411,7 @@ namespace PrinoZa
             {
                 try
                 {
+                    client.Close();
                     var item = CreateCloudItem(args.Result);
                     tcs.SetResult(item);
                 }
@@ -445,7 +446,7 @@ namespace PrinoZa
             {
                 client.GetFileMetadataAsCloudItemAsync(Credentials.Email, Credentials.Token, this.UseBetaService, fileId);
             });
-            evt.WaitOne(30000);
+            WaitThenClose(evt, client);
             if (innerException != null)
             {
                 throw innerException;
@@ -461,6 +462,7 @@ namespace PrinoZa
             {
                 try
                 {
+                    client.Close();
                     var item = CreateCloudItem(args.Result);
                     tcs.SetResult(item);
                 }
@@ -513,7 +515,7 @@ namespace PrinoZa
             {
                 client.GetDocumentAsync(Credentials.Email, Credentials.Token, this.UseBetaService, fileId);
             });
-            evt.WaitOne(30000);
+            WaitThenClose(evt, client);
             if (innerException != null)
             {
                 throw innerException;
@@ -565,7 +567,7 @@ namespace PrinoZa
                     stream = result.Content.ReadAsStreamAsync().Result;
                 }, evt, ref innerException);
             });
-            evt.WaitOne(30000);
+            WaitThenClose(evt, client);
             if (innerException != null)
             {
                 throw innerException;
@@ -600,7 +602,7 @@ namespace PrinoZa
             {
                 client.DeleteFileAsync(Credentials.Email, Credentials.Token, this.UseBetaService, item.Id);
             });
-            evt.WaitOne(30000);
+            WaitThenClose(evt, client);
             if (innerException != null)
             {
                 throw innerException;
@@ -636,6 +638,17 @@ namespace PrinoZa
             return innerException;
         }
 
+        // A call that does not answer in thirty seconds is aborted and fails; one that answered closes its client
+        internal static void WaitThenClose(WaitHandle evt, ICommunicationObject client)
+        {
+            if (!evt.WaitOne(30000))
+            {
+                client.Abort();
+                throw new TimeoutException();
+            }
+            client.Close();
+        }
+
         public override bool RenameItem(CloudItem item, string newName)
         {
             var client = CreateClient();
@@ -653,7 +666,7 @@ namespace PrinoZa
             {
                 client.RenameProjectAsync(Credentials.Email, Credentials.Token, this.UseBetaService, item.Id, newName);
             });
-            evt.WaitOne(30000);
+            WaitThenClose(evt, client);
             if (innerException != null)
             {
                 throw innerException;

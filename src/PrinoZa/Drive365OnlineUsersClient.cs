@@ -29,11 +29,22 @@ namespace PrinoZa
             _guid = Guid.NewGuid().ToString();
         }
 
-        private HashSet<string> _mppIds = new HashSet<string>();
+        private readonly HashSet<string> _mppIds = new HashSet<string>();
 
         public bool HasMppIds()
         {
-            return _mppIds.Any();
+            lock (_mppIds)
+            {
+                return _mppIds.Any();
+            }
+        }
+
+        private List<string> MppIdsList()
+        {
+            lock (_mppIds)
+            {
+                return _mppIds.ToList();
+            }
         }
 
         private OnlineUsersServiceSoapClient CreateClient()
@@ -53,11 +64,14 @@ namespace PrinoZa
                 _timer?.Dispose();
             }
 
-            _mppIds.Add(mppId);
+            lock (_mppIds)
+            {
+                _mppIds.Add(mppId);
+            }
             if (_useTimer)
             {
                 _timer = new AsyncTimer
-                    (() => Task.Run(() => { ConnectRequest(_mppIds.ToList()); })
+                    (() => Task.Run(() => { ConnectRequest(MppIdsList()); })
                         , 0, 30000);
             }
             else
@@ -68,7 +82,7 @@ namespace PrinoZa
 
         public void SendConnectRequestsNow()
         {
-            Task.Run(() => { ConnectRequest(_mppIds.ToList()); });
+            Task.Run(() => { ConnectRequest(MppIdsList()); });
         }
 
         public void StopSendingRequests(HashSet<string> mppIds)
@@ -80,14 +94,17 @@ namespace PrinoZa
 
             var cloneList = mppIds.Select(item => item).ToList();
 
-            _mppIds.ExceptWith(mppIds);
+            lock (_mppIds)
+            {
+                _mppIds.ExceptWith(mppIds);
+            }
 
-            if (_mppIds.Any())
+            if (HasMppIds())
             {
                 if (_useTimer)
                 {
                     _timer = new AsyncTimer
-                                    (() => Task.Run(() => { ConnectRequest(_mppIds.ToList()); })
+                                    (() => Task.Run(() => { ConnectRequest(MppIdsList()); })
                                         , 30000, 30000);
                 }
                 else
@@ -114,12 +131,17 @@ namespace PrinoZa
                 _timer?.Dispose();
             }
 
+            List<string> cloneList;
+            lock (_mppIds)
+            {
+                cloneList = _mppIds.Select(item => item).ToList();
+                _mppIds.Clear();
+            }
+
             Task.Run(() =>
             {
                 try
                 {
-                    List<string> cloneList = _mppIds.Select(item => item).ToList();
-                    _mppIds = new HashSet<string>();
                     Disconnect(cloneList);
                 }
                 catch (Exception)
@@ -141,7 +163,7 @@ namespace PrinoZa
 
             Task.Run(() => client.GetConnectedUserAsync(mppId));
 
-            evt.WaitOne(30000);
+            WaitThenClose(evt, client);
 
             if (innerException != null)
             {
@@ -165,7 +187,7 @@ namespace PrinoZa
 
             Task.Run(() => client.CanConnectAsync(Credentials.Email, Credentials.Token, mppId, _guid));
 
-            evt.WaitOne(30000);
+            WaitThenClose(evt, client);
 
             if (innerException != null)
             {
@@ -193,7 +215,8 @@ namespace PrinoZa
 
                     Task.Run(() => client.ConnectRequestAsync(Credentials.Email, Credentials.Token, mppId, _guid));
 
-                    evt.WaitOne(30000);
+                    WaitThenClose(evt, client);
+                    evt.Dispose();
 
                     if (innerException != null)
                     {
@@ -208,6 +231,7 @@ namespace PrinoZa
 
         private void Disconnect(List<string> mppIds)
         {
+            Exception failure = null;
             foreach (var mppId in mppIds)
             {
                 var client = CreateClient();
@@ -221,12 +245,24 @@ namespace PrinoZa
 
                 Task.Run(() => client.DisconnectAsync(Credentials.Email, Credentials.Token, mppId, _guid));
 
-                evt.WaitOne(30000);
+                try
+                {
+                    WaitThenClose(evt, client);
+                }
+                catch (TimeoutException ex)
+                {
+                    failure = ex;
+                }
 
                 if (innerException != null)
                 {
-                    throw innerException;
+                    failure = innerException;
                 }
+            }
+
+            if (failure != null)
+            {
+                throw failure;
             }
         }
 

@@ -1,7 +1,8 @@
 // Stand-in for the maker's Drive365 services (drive365beta/ and drive365service/ on www.cloudplanner.example
 // and www.docservice.example): ProjectsManagementService.asmx (SOAP 1.1 document/literal), the REST download
-// api/GetDocument, and OnlineUsersService.asmx (who holds a file open). In memory, files per email; any
-// non-empty token is taken, as sign-in is not rebuilt.
+// api/GetDocument (refused when its UseBeta flag is not that of the service it reached), and
+// OnlineUsersService.asmx (who holds a file open). In memory, files per email; any non-empty token is
+// taken, as sign-in is not rebuilt.
 using System.Collections.Concurrent;
 using System.Xml.Linq;
 using Newtonsoft.Json.Linq;
@@ -48,6 +49,11 @@ namespace StandInServers
         {
             var request = JObject.Parse(await new StreamReader(context.Request.Body).ReadToEndAsync());
             var file = FilesOf((string)request["Email"]).FirstOrDefault(f => f.Id == (string)request["FileId"]);
+            if ((bool)request["UseBeta"] != context.Request.Path.StartsWithSegments("/drive365beta"))
+            {
+                context.Response.StatusCode = 400;
+                return;
+            }
             if (string.IsNullOrEmpty((string)request["Token"]) || file == null || file.RestFails)
             {
                 context.Response.StatusCode = file == null ? 404 : 500;

@@ -68,5 +68,21 @@ namespace CloudStorage.Tests
             first.StopSendingRequestsAndDisconnect();
             WaitFor(() => !first.HasMppIds() && second.CanConnect(kept));
         }
+
+        [Fact]
+        public void ConnectingRightAfterDisconnectingAllKeepsTheNewFile()
+        {
+            var old = Guid.NewGuid().ToString();
+            var next = Guid.NewGuid().ToString();
+            var first = Client("three@example.com", false);
+            var second = Client("four@example.com", false);
+            first.SendConnectingRequests(old);
+            WaitFor(() => !second.CanConnect(old));
+            first.StopSendingRequestsAndDisconnect();
+            first.SendConnectingRequests(next);
+            WaitFor(() => second.CanConnect(old) && !second.CanConnect(next));
+            Assert.True(first.HasMppIds());
+            first.StopSendingRequestsAndDisconnect();
+        }
     }
 }

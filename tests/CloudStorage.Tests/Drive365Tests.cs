@@ -69,6 +69,14 @@ namespace CloudStorage.Tests
         }
 
         [Fact]
+        public async Task LocalBetaServiceDownloadsFromTheBetaService()
+        {
+            var consumer = new Drive365Consumer(false, true) { Credentials = new Drive365Consumer.Drive365Credentials { Email = "d3@example.com", Token = "token" } };
+            var item = Save(consumer, "beta.mpp", 4, 5);
+            Assert.Equal(new byte[] { 4, 5 }, Drive365Consumer.ReadFully(await consumer.GetDocumentAsync(item.Id)));
+        }
+
+        [Fact]
         public void SaveNewThenSaveOverOnTheBetaService()
         {
             var consumer = Consumer("d4@example.com", true);
