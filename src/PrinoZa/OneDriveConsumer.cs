@@ -74,10 +74,22 @@ namespace PrinoZa
             var listRespStream = listResp.GetResponseStream();
             var listRespJson = new StreamReader(listRespStream).ReadToEnd();
             JObject listRespItems = JObject.Parse(listRespJson);
+            var listRespValues = (JArray)listRespItems["value"];
+
+            // Graph answers a listing a page at a time: follow each next-page link to the end
+            while (listRespItems["@odata.nextLink"] != null)
+            {
+                listReq.Abort();
+                listReq = (HttpWebRequest)WebRequest.Create(listRespItems["@odata.nextLink"].ToString());
+                listReq.Headers["Authorization"] = "Bearer " + token.access_token;
+                listReq.Method = "GET";
+                listRespItems = JObject.Parse(new StreamReader(listReq.GetResponse().GetResponseStream()).ReadToEnd());
+                listRespValues.Merge(listRespItems["value"]);
+            }
 
             int folderIndex = 0; // Stores the index of the last folder found in the result set.
 
-            foreach (JObject item in listRespItems["value"])
+            foreach (JObject item in listRespValues)
             {
                 CloudItem metadataItem = parseMetadataJObject(item);
 
@@ -203,6 +215,7 @@ namespace PrinoZa
                     return contentReq.GetResponse().GetResponseStream();
                 }
 
+                contentReq.Abort();
                 return null;
 
             }
@@ -329,11 +342,11 @@ namespace PrinoZa
             string constructedUri = string.Empty;
             if (parentId.StartsWith("remote", StringComparison.OrdinalIgnoreCase))
             {
-                constructedUri = graphApiEndpoint + string.Format("{0}:/{1}:/createUploadSession", GetIdPlaceholderForRemoteFiles(parentId), fileName);
+                constructedUri = graphApiEndpoint + string.Format("{0}:/{1}:/createUploadSession", GetIdPlaceholderForRemoteFiles(parentId), Uri.EscapeDataString(fileName));
             }
             else
             {
-                constructedUri = graphApiEndpoint + string.Format("drive/items/{0}:/{1}:/createUploadSession", parentId, fileName);
+                constructedUri = graphApiEndpoint + string.Format("drive/items/{0}:/{1}:/createUploadSession", parentId, Uri.EscapeDataString(fileName));
             }
 
             var requestForNewUploadUrl = (HttpWebRequest)WebRequest.Create(new Uri(constructedUri));
@@ -587,7 +600,7 @@ namespace PrinoZa
 
                 //generate json
                 var strData = "{";
-                strData += "\"name\":\"" + newName + "\"}";
+                strData += "\"name\":" + JsonConvert.ToString(newName) + "}";
 
                 byte[] data = Encoding.UTF8.GetBytes(strData);
 
@@ -630,14 +643,14 @@ namespace PrinoZa
                 folderId = getRootFolderId();
             }
 
-            HttpWebRequest req = (HttpWebRequest)WebRequest.Create(graphApiEndpoint + "drive/items/" + folderId + "/children");
+            HttpWebRequest req = (HttpWebRequest)WebRequest.Create(graphApiEndpoint + (folderId.StartsWith("remote", StringComparison.OrdinalIgnoreCase) ? GetIdPlaceholderForRemoteFiles(folderId) : "drive/items/" + folderId) + "/children");
             req.Headers["Authorization"] = "Bearer " + token.access_token;
             req.Method = "POST";
             req.ContentType = "application/json";
             try
             {
                 var strData = "{";
-                strData += "\"name\":\"" + folderName + "\", ";
+                strData += "\"name\":" + JsonConvert.ToString(folderName) + ", ";
                 strData += "\"folder\": { }, ";
                 strData += "\"@microsoft.graph.conflictBehavior\":\"rename\"}";
 

@@ -27,6 +27,7 @@ namespace StandInServers
 
         // The drives by access token. A test shares an item by adding another drive's Id to its SharedWith.
         public static readonly Dictionary<string, Drive> Drives = new Dictionary<string, Drive>();
+        public const int PageSize = 200; // Graph's default page size for a listing
         private static readonly Dictionary<string, (Drive drive, string parentId, string name, string itemId)> uploads = new();
         private static readonly Regex itemPath = new Regex(@"^/graph/v1\.0/me/(?:drive|drives/([^/]+))/items/([^/:]+)(?::/(.+):)?(?:/(\w+))?$");
 
@@ -126,7 +127,14 @@ namespace StandInServers
                 return (201, Json(drive, folder, view, baseAddress));
             }
             if (action == "children")
-                return (200, new JObject { ["value"] = new JArray(children.Select(i => Json(drive, i, view, baseAddress))) });
+            {
+                // A page of PageSize children at a time, as Graph pages a listing, with the next page's link
+                int skip = int.TryParse(c.Request.Query["$skiptoken"], out var n) ? n : 0;
+                var page = new JObject { ["value"] = new JArray(children.Skip(skip).Take(PageSize).Select(i => Json(drive, i, view, baseAddress))) };
+                if (children.Count() > skip + PageSize)
+                    page["@odata.nextLink"] = baseAddress + path + "?$skiptoken=" + (skip + PageSize);
+                return (200, page);
+            }
             if (action != "")
                 return (404, Error("itemNotFound"));
             if (method == "DELETE")

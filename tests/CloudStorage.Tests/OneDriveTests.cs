@@ -148,6 +148,47 @@ namespace CloudStorage.Tests
         }
 
         [Fact]
+        public void NamesWithQuotesAndHashSaveRenameAndMakeFolders()
+        {
+            var od = SignIn();
+            var file = Save(od, "C# Plan.mpp", "hash");
+
+            Assert.Equal("C# Plan.mpp", file.Name);
+            Assert.Equal("hash", Read(od.GetDocument(file.Id)));
+            Assert.True(od.RenameItem(file, "Plan \"A\".mpp"));
+            Assert.Equal("Plan \"B\"", od.CreateFolder("Plan \"B\"").Name);
+            Assert.Equal(new[] { "Plan \"B\"", "Shared with Me", "Plan \"A\".mpp" }, Names(od, "root"));
+        }
+
+        [Fact]
+        public void BrowseFollowsNextPageLinks()
+        {
+            var od = SignIn();
+            var folder = od.CreateFolder("Big");
+            for (int i = 0; i <= GraphServer.PageSize; i++)
+            {
+                Save(od, "p" + i + ".mpp", "x", folder.Id);
+            }
+
+            Assert.Equal(GraphServer.PageSize + 1, Names(od, folder.Id).Distinct().Count());
+        }
+
+        [Fact]
+        public void NewFolderInSharedFolderGoesToTheOwnersDrive()
+        {
+            var od = SignIn();
+            var bob = SignIn();
+            var team = bob.CreateFolder("Team");
+            Share(bob, team, od);
+            var remote = Assert.Single(od.ListFilesInFolder("drive/sharedWithMe", mpp));
+
+            var sub = od.CreateFolder("Sub", remote.Id);
+            Assert.Equal("Sub", sub.Name);
+            Assert.Equal(new[] { "Sub" }, Names(bob, team.Id));
+            Assert.Equal(new[] { "Sub" }, Names(od, remote.Id));
+        }
+
+        [Fact]
         public void RemoteIdsGoToTheOwnersDrive()
         {
             var od = SignIn();
