@@ -156,10 +156,10 @@ namespace PrinoZa
                         }
                     }
 
-                    if (tk.UniqueID == 0 && file.ProjectHeader.IsFirst)
+                    if (file.ProjectHeader.IsFirst)
                     {
-                        file.ProjectHeader.Priority = tk.Priority;
-                        file.ProjectHeader.StartSoon = tk.ConstraintType.Type == ConstraintTypeEnum.NONE;
+                        file.ProjectHeader.Priority = file.getTaskByUniqueID(0).Priority;
+                        file.ProjectHeader.StartSoon = file.getTaskByUniqueID(0).ConstraintType.Type == ConstraintTypeEnum.NONE;
                     }
 
                     if (tk.UniqueID >= 0 && !tk.IsNull)

@@ -266,7 +266,7 @@ namespace PrinoZa
 				{
 					result = JObject.Parse(RestRequest("ProjectServer/Projects", "GET"))["d"]["results"] as JArray;
 				}
-				catch (Exception)
+				catch (JsonReaderException)
 				{
 					result = new JArray();
 				}
@@ -397,7 +397,7 @@ namespace PrinoZa
 					ProjectCheckIn(false);
 				}
 			}
-			catch { }
+			catch { throw; }
 		}
 
 		private void ProjectSetDataRest()

@@ -54,7 +54,7 @@ namespace PrinoZa
                     }
                     catch
                     {
-                        ;
+                        throw;
                     }
                 }
             }

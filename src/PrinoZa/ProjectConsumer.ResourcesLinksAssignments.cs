@@ -115,7 +115,7 @@ namespace PrinoZa
                 {
                     JsonConvert.PopulateObject(JObject.Parse(json)["d"]["results"].ToString(), Items, ProjectConsumer.ClientObject.js);
                 }
-                catch
+                catch when (json == String.Empty)
                 {
                 }
             }
@@ -206,7 +206,7 @@ namespace PrinoZa
                 {
                     JsonConvert.PopulateObject(JObject.Parse(json)["d"]["results"].ToString(), Items, ProjectConsumer.ClientObject.js);
                 }
-                catch
+                catch when (json == String.Empty)
                 {
                 }
             }
@@ -267,7 +267,7 @@ namespace PrinoZa
                 {
                     JsonConvert.PopulateObject(JObject.Parse(json)["d"]["results"].ToString(), Items, ProjectConsumer.ClientObject.js);
                 }
-                catch
+                catch when (json == String.Empty)
                 {
                 }
             }
@@ -296,7 +296,7 @@ namespace PrinoZa
                 {
                     JsonConvert.PopulateObject(JObject.Parse(json)["d"]["results"].ToString(), Items, ProjectConsumer.ClientObject.js);
                 }
-                catch
+                catch when (json == String.Empty)
                 {
                 }
             }
@@ -320,7 +320,7 @@ namespace PrinoZa
                 {
                     JsonConvert.PopulateObject(JObject.Parse(json)["d"]["results"].ToString(), Items, ProjectConsumer.ClientObject.js);
                 }
-                catch
+                catch when (json == String.Empty)
                 {
                 }
             }
@@ -400,6 +400,11 @@ namespace PrinoZa
                 {
                     parameter.Type = "String";
                     parameter.Text = value.ToString();
+                }
+                else if (value is IConvertible)
+                {
+                    parameter.Type = value.GetType().Name;
+                    parameter.Text = JsonConvert.SerializeObject(value).Trim('"');
                 }
                 if (value is String[])
                 {

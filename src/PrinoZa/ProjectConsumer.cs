@@ -170,9 +170,10 @@ namespace PrinoZa
 
         public override CloudItem GetFileMetadata(string fileId)
         {
+            String result = null;
             try
             {
-                String result = RestRequest(fileId, "GET");
+                result = RestRequest(fileId, "GET");
                 JObject json = JObject.Parse(result)["d"] as JObject;
                 return new CloudItem()
                 {
@@ -182,7 +183,7 @@ namespace PrinoZa
                     Id = json["__metadata"]["uri"].ToString()
                 };
             }
-            catch
+            catch when (result == String.Empty)
             {
                 throw new System.Exception("File was deleted or moved.");
             }
@@ -218,8 +219,11 @@ namespace PrinoZa
             {
                 s.Write(reqByte, 0, reqByte.Length);
             }
-            hwr.GetResponse();
-            ret = new StreamReader(hwr.GetResponse().GetResponseStream()).ReadToEnd();
+            using (WebResponse response = hwr.GetResponse())
+            using (StreamReader reader = new StreamReader(response.GetResponseStream()))
+            {
+                ret = reader.ReadToEnd();
+            }
             hwr.Abort();
             return ret;
         }
@@ -259,8 +263,11 @@ namespace PrinoZa
                     }
                 }
 
-                hwr.GetResponse();
-                ret = new StreamReader(hwr.GetResponse().GetResponseStream()).ReadToEnd();
+                using (WebResponse response = hwr.GetResponse())
+                using (StreamReader reader = new StreamReader(response.GetResponseStream()))
+                {
+                    ret = reader.ReadToEnd();
+                }
                 hwr.Abort();
             }
             catch (WebException e) when ((e.Response as HttpWebResponse)?.StatusCode == HttpStatusCode.NotFound)
@@ -321,9 +328,11 @@ namespace PrinoZa
             {
                 s.Write(reqByte, 0, reqByte.Length);
             }
-            hwr.GetResponse();
-            string sResponse = new StreamReader(hwr.GetResponse().GetResponseStream()).ReadToEnd();
-            ret = sResponse.Contains("200 OK");
+            using (WebResponse response = hwr.GetResponse())
+            using (StreamReader reader = new StreamReader(response.GetResponseStream()))
+            {
+                ret = reader.ReadToEnd().Contains("200 OK");
+            }
             hwr.Abort();
             return ret;
         }
@@ -390,14 +399,16 @@ namespace PrinoZa
             {
                 s.Write(reqByte, 0, reqByte.Length);
             }
-            hwr.GetResponse();
-            StreamReader reader = new StreamReader(hwr.GetResponse().GetResponseStream());
-            while (!reader.EndOfStream)
+            using (WebResponse response = hwr.GetResponse())
+            using (StreamReader reader = new StreamReader(response.GetResponseStream()))
             {
-                string line = reader.ReadLine();
-                if(line.StartsWith("{"))
+                while (!reader.EndOfStream)
                 {
-                    ret.Add(line);
+                    string line = reader.ReadLine();
+                    if(line.StartsWith("{"))
+                    {
+                        ret.Add(line);
+                    }
                 }
             }
             hwr.Abort();

@@ -124,6 +124,7 @@ namespace CloudStorage.Tests
             Assert.Equal(0, Find(file, "Phase").ParentTask.UniqueID);
             Assert.True(Find(file, "Phase").Summary.Bool);
             Assert.Equal(start.AddDays(1).AddHours(9), Find(file, "Phase").Finish.Date);
+            Assert.True(file.ProjectHeader.StartSoon);
             var values = consumer.ecf.Task_Values.ToDictionary(v => consumer.ecf.Task_Fields[v.fieldid].Name, v => (v.uid, v.value));
             Assert.Equal((Find(file, "Design").UniqueID, (object)"D-1"), values["Code"]);
             Assert.Equal((Find(file, "Build").UniqueID, (object)"Gold"), values["Tier"]);
@@ -155,8 +156,11 @@ namespace CloudStorage.Tests
             Assert.Equal("File was deleted or moved.", Assert.Throws<Exception>(() => consumer.GetDocument("Plan")).Message);
             Assert.Equal("File was deleted or moved.", Assert.Throws<Exception>(() => consumer.GetDocument("Other.mpp")).Message);
             string id = consumer.ListFilesInFolder(null, null).Single().Id;
+            Assert.Equal("File was deleted or moved.", Assert.Throws<Exception>(() => consumer.GetFileMetadata(id.Replace(project.Id.ToString(), Guid.NewGuid().ToString()))).Message);
             consumer.SetCredentials("refused");
             Assert.Throws<System.Net.WebException>(() => consumer.GetDocument(id));
+            Assert.Throws<System.Net.WebException>(() => consumer.GetFileMetadata(id));
+            Assert.Throws<System.Net.WebException>(() => consumer.ListFilesInFolder(null, null));
         }
 
         [Fact]
@@ -191,21 +195,26 @@ namespace CloudStorage.Tests
         }
 
         [Fact]
-        public void SavesNewProjectOnServer2016WithEnterpriseTextField()
+        public void SavesNewProjectOnServer2016WithEnterpriseTextAndNumberFields()
         {
             var consumer = Connect(StandIns.Server2016Url, out var site);
             var code = new ProjectServer.Field("Code", "Task");
-            site.Fields.Add(code);
+            var size = new ProjectServer.Field("Size", "Task") { FieldType = 15 };
+            site.Fields.AddRange(new[] { code, size });
             consumer.ecf = new EnterpriseCustomFields();
             consumer.ecf.Task_Fields[0x8001] = new CustomField { Name = "Code", EnterpriseId = code.InternalName };
+            consumer.ecf.Task_Fields[0x8002] = new CustomField { Name = "Size", EnterpriseId = size.InternalName, Type = CustomField.FieldType.Num };
             consumer.ecf.Task_Values.Add(new EnterpriseCustomFields.ValueItem(2, 0x8001, "D-7"));
+            consumer.ecf.Task_Values.Add(new EnterpriseCustomFields.ValueItem(3, 0x8002, 2.5));
 
             var saved = consumer.SaveCreateDocument(Plan("Phase"), "Launch");
 
             var file = Read(consumer.GetDocument(saved.Id));
             AssertPlan(file, "Phase");
-            var value = Assert.Single(consumer.ecf.Task_Values);
-            Assert.Equal((Find(file, "Design").UniqueID, (object)"D-7"), (value.uid, value.value));
+            var values = consumer.ecf.Task_Values.ToDictionary(v => consumer.ecf.Task_Fields[v.fieldid].Name, v => (v.uid, Convert.ToString(v.value, System.Globalization.CultureInfo.InvariantCulture)));
+            Assert.Equal(2, values.Count);
+            Assert.Equal((Find(file, "Design").UniqueID, "D-7"), values["Code"]);
+            Assert.Equal((Find(file, "Build").UniqueID, "2.5"), values["Size"]);
         }
 
         [Fact]
