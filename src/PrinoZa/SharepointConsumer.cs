@@ -42,6 +42,7 @@ namespace PrinoZa
         public void SetVersion(string url)
         {
             HttpWebRequest request = null;
+            Version = Versions.NA;
             try
             {
                 Uri tempUri = new Uri(url);
@@ -236,10 +237,10 @@ namespace PrinoZa
                     {
                         if (file["Name"] != null && ((file["Name"]).ToString().ToLower().EndsWith(ext.ToLower())))
                         {
-                            List<string> baseUrlParts = config.authorizeUri.Split('/').ToList<string>();
+                            List<string> baseUrlParts = config.authorizeUri.TrimEnd('/').Split('/').ToList<string>();
                             List<string> fileUrlParts = file["ServerRelativeUrl"].ToString().Split('/').ToList<string>();
-                            baseUrlParts.AddRange(fileUrlParts);
-                            string Id = String.Join("/", baseUrlParts.Distinct());
+                            baseUrlParts.AddRange(fileUrlParts.Skip(new Uri(config.authorizeUri).AbsolutePath.TrimEnd('/').Split('/').Length)); //the site's path is in both
+                            string Id = String.Join("/", baseUrlParts);
 
                             string dateModified = (file["TimeLastModified"] != null) ? (file["TimeLastModified"]).ToString() : "";
                             cloudFiles.Add(new CloudItem()
@@ -705,6 +706,7 @@ namespace PrinoZa
                 }
                 catch (WebException)
                 {
+                    throw;
                 }
                 return null;
             }
@@ -866,7 +868,7 @@ namespace PrinoZa
                 bool hasNotes = false, hasTaskUid = false, hasWork = false, hasSprint = false, hasSprintFinish = false, hasParentID = true;
                 //check if Notes column exists, as well as those required for a Sync-Enabled Task List
                 var listTitle = GetListTitleFromUrl(listUrl);
-                var endpointUri = config.authorizeUri + "/_api/web/lists/GetByTitle('" + listTitle + "')/fields?$select=InternalName" +
+                var endpointUri = config.authorizeUri + "/_api/web/lists/GetByTitle('" + listTitle.Replace("'", "''") + "')/fields?$select=InternalName" +
                    "&$filter=Title eq 'TaskUID' or " +
                    " Title eq 'Notes' or Title eq 'Work' or Title eq 'Sprint' or Title eq 'Sprint Finish'";
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(endpointUri);
@@ -884,14 +886,14 @@ namespace PrinoZa
                     if (err != null && err.StatusCode == HttpStatusCode.NotFound)
                     {
                         string listRelativePath = GetListRelativePath(listUrl);
-                        request = (HttpWebRequest)WebRequest.Create(config.authorizeUri + "/_api/web/GetList('" + listRelativePath + "')");
+                        request = (HttpWebRequest)WebRequest.Create(config.authorizeUri + "/_api/web/GetList('" + listRelativePath.Replace("'", "''") + "')");
                         AuthenticateRequest(ref request);
                         request.Method = "GET";
                         request.Accept = "application/json;odata=verbose";
                         retString = new StreamReader(request.GetResponse().GetResponseStream()).ReadToEnd();
                         listTitle = JObject.Parse(retString)["d"]["Title"].ToString();
                         request.Abort();
-                        endpointUri = config.authorizeUri + "/_api/web/lists/GetByTitle('" + listTitle + "')/fields?$select=InternalName" +
+                        endpointUri = config.authorizeUri + "/_api/web/lists/GetByTitle('" + listTitle.Replace("'", "''") + "')/fields?$select=InternalName" +
                            "&$filter=Title eq 'TaskUID' or " +
                            " Title eq 'Notes' or Title eq 'Work' or Title eq 'Sprint' or Title eq 'Sprint Finish'";
                         request = (HttpWebRequest)WebRequest.Create(endpointUri);
@@ -937,7 +939,7 @@ namespace PrinoZa
                         }
                     }
                 }
-                var getListEndpoint = config.authorizeUri + "/_api/web/lists/GetByTitle('" + listTitle + "')/items?" +
+                var getListEndpoint = config.authorizeUri + "/_api/web/lists/GetByTitle('" + listTitle.Replace("'", "''") + "')/items?" +
                     "$select=Id,Title,PredecessorsId,PercentComplete,AssignedTo/FirstName,AssignedTo/LastName,AssignedTo/Name,AssignedTo/Id,AssignedTo/UserName,AssignedTo/Title,StartDate,DueDate," +
                     (hasNotes ? "Notes," : "") + (hasTaskUid ? "TaskUID," : "") + (hasWork ? "Work," : "") + (hasSprint ? "Sprint," : "") + (hasSprintFinish ? "Sprint_x0020_Finish," : "") +
                     "ID,ParentID/Id&" +
@@ -1012,7 +1014,7 @@ namespace PrinoZa
                 request.ContentType = "application/json;odata=verbose";
                 request.Headers["X-RequestDigest"] = GetRequestDigestToken();
 
-                string payload = "{ '__metadata': { 'type': 'SP.List' }, 'AllowContentTypes': true, 'BaseTemplate': 171, 'ContentTypesEnabled': true, 'Description': 'Created with Project Plan 365', 'Title': '" + title + "', 'ServerTemplateCanCreateFolders': false }";
+                string payload = "{ '__metadata': { 'type': 'SP.List' }, 'AllowContentTypes': true, 'BaseTemplate': 171, 'ContentTypesEnabled': true, 'Description': 'Created with Project Plan 365', 'Title': " + JsonConvert.ToString(title) + ", 'ServerTemplateCanCreateFolders': false }";
                 byte[] buffer = Encoding.UTF8.GetBytes(payload);
                 using (Stream stream = request.GetRequestStream())
                     stream.Write(buffer, 0, buffer.Length);
@@ -1030,6 +1032,7 @@ namespace PrinoZa
             }
             catch (Exception)
             {
+                throw;
             }
             finally
             {
@@ -1048,7 +1051,8 @@ namespace PrinoZa
                 SaveCreateTaskList(ms, TaskList.Title, mFile);
             }
             catch(Exception)
-            {                
+            {
+                throw;
             }
             return null;//yeah, we're not supporting this, sadly, because there's no way to update a task sucessor,
                                  //because we create a bunch of tasks in a single JSON file, we're asynch and there's no certainty to which task is done first
@@ -1089,7 +1093,7 @@ namespace PrinoZa
                 odataPayload.Append("--" + batchId + "\r\nContent-Type: multipart/mixed; boundary=\"" + changeSetId + "\"" +
                     "\r\nContent-Transfer-Encoding: binary\r\n\r\n");
 
-                getListEndpoint = config.authorizeUri + "/_api/web/lists/GetByTitle('" + listTitle + "')/Items";
+                getListEndpoint = config.authorizeUri + "/_api/web/lists/GetByTitle('" + listTitle.Replace("'", "''") + "')/Items";
                 foreach (string jsonItem in jsonItems)
                 {
                     odataPayload.Append("--" + changeSetId);
@@ -1123,7 +1127,7 @@ namespace PrinoZa
                 //we need to cache the tasks for now for two reasons:
                 //the JSON before creation has no Task IDs, which we need irl
                 //currently we're refetching the list...
-                getListEndpoint = config.authorizeUri + "/_api/web/lists/GetByTitle('" + listTitle + "')/items";
+                getListEndpoint = config.authorizeUri + "/_api/web/lists/GetByTitle('" + listTitle.Replace("'", "''") + "')/items";
                 JArray listItems = GetListItems(getListEndpoint); //incompatible with v2016 security restrictions..
                 TaskList.TasksAPIUrls = new Dictionary<string, string>();//reset
                 foreach (var item in listItems)
@@ -1145,8 +1149,7 @@ namespace PrinoZa
                     UniqueId = TaskList.Url
                 };
             }
-            catch (Exception) { }
-            return null;
+            catch (Exception) { throw; }
         }
 
         public bool CreateTaskListSyncedMppFile(Stream ms, string listTitle)
@@ -1351,12 +1354,12 @@ namespace PrinoZa
 
         private string GetListApiUrlFromTitle(string title) 
         {
-            return config.authorizeUri + "/_api/web/lists/GetByTitle('" + title + "')";
+            return config.authorizeUri + "/_api/web/lists/GetByTitle('" + title.Replace("'", "''") + "')";
         }
 
         private void DeleteList(string listTitle)
         {
-            var endpointUri = config.authorizeUri + "/_api/web/lists/GetByTitle('" + listTitle + "')";
+            var endpointUri = config.authorizeUri + "/_api/web/lists/GetByTitle('" + listTitle.Replace("'", "''") + "')";
             HttpWebRequest request = WebRequest.Create(endpointUri) as HttpWebRequest;
             AuthenticateRequest(ref request);
             request.Method = "POST";
@@ -1374,7 +1377,7 @@ namespace PrinoZa
 
         private void RecycleList(string listTitle)
         {
-            var endpointUri = config.authorizeUri + "/_api/web/lists/GetByTitle('" + listTitle + "')/recycle()";
+            var endpointUri = config.authorizeUri + "/_api/web/lists/GetByTitle('" + listTitle.Replace("'", "''") + "')/recycle()";
             HttpWebRequest request = WebRequest.Create(endpointUri) as HttpWebRequest;
             AuthenticateRequest(ref request);
             request.Method = "POST";

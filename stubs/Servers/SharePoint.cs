@@ -176,6 +176,10 @@ namespace StandInServers
                     return (200, D(new JArray(site.Lists.Where(l => !query.Contains("BaseType eq 1") || l.Template != 171).OrderBy(l => l.Title).Select(l => ListJson(api, l))), true));
                 case "web/folders":
                     var url = (string)posted["ServerRelativeUrl"];
+                    if (Find(port, url, false) != null)
+                    {
+                        return (400, Error("A file with the name " + url + " already exists."));
+                    }
                     return Put(port, url, null) ? (201, D(FolderJson(api, url, Find(port, url, true)))) : (404, null);
             }
             var m = target.Match(call);

@@ -95,6 +95,17 @@ namespace CloudStorage.Tests
             Assert.Equal(104, plan.AllTasks.Count);
         }
 
+        [Fact]
+        public void ATitleWithAnApostropheSavesAndOpensAndATakenTitleIsRefused()
+        {
+            var sp = SharePointTests.SignIn("quoted");
+            Assert.Equal(StandIns.Url + "/sites/quoted/Lists/Ann's tasks", sp.SaveCreateTaskList(Saved(Plan()), "Ann's tasks", Plan()).Id);
+            var opened = Open(SharePointTests.SignIn("quoted"), StandIns.Url + "/sites/quoted/Lists/Ann's%20tasks");
+            Assert.Equal(new[] { "Build", "Design", "Make" }, opened.AllTasks.Skip(1).Select(t => t.Name));
+            Assert.Equal("Sketch first", opened.AllTasks.Single(t => t.Name == "Design").NotesText);
+            Assert.Throws<System.Net.WebException>(() => sp.SaveCreateTaskList(Saved(Plan()), "Ann's tasks", Plan()));
+        }
+
         [Theory]
         [InlineData("Plan", "SP.Data.PlanListItem")]
         [InlineData("my plan", "SP.Data.My_x0020_planListItem")]

@@ -79,6 +79,8 @@ namespace CloudStorage.Tests
             Assert.True(sp.SetAuthorizeUri(url + "/sites/version"));
             Assert.Equal(version, sp.Version);
             Assert.Equal(which != "Online", sp.IsSharepointServer);
+            Assert.False(sp.SetAuthorizeUri("http://127.0.0.1:1/sites/version"));
+            Assert.Equal(SharepointConsumer.Versions.NA, sp.Version);
         }
 
         [Fact]
@@ -100,6 +102,9 @@ namespace CloudStorage.Tests
             Assert.Equal("Megan Bowen", items[1].lastEditor);
             sp.SaveCreateDocument(Text("inner"), "Inner.mpp", null, items[0].Id);
             Assert.Equal(StandIns.Url + "/sites/browse/Shared Documents/Zeta/Inner.mpp", sp.ListFilesInFolder(items[0].Id, mpp).Single().Id);
+            var named = sp.CreateFolder("browse", docs.Id);
+            sp.SaveCreateDocument(Text("named"), "Named.mpp", null, named.Id);
+            Assert.Equal(StandIns.Url + "/sites/browse/Shared Documents/browse/Named.mpp", sp.ListFilesInFolder(named.Id, mpp).Single().Id);
         }
 
         [Fact]
@@ -156,6 +161,7 @@ namespace CloudStorage.Tests
             var folder = sp.CreateFolder("Kept", docs.Id);
             Assert.True(folder.isFolder);
             Assert.Equal("Kept", folder.Name);
+            Assert.Throws<WebException>(() => sp.CreateFolder("Gone.mpp", docs.Id));
             Assert.True(sp.DeleteFile(file));
             Assert.Equal(new[] { "Kept" }, sp.ListFilesInFolder(docs.Id, mpp).Select(i => i.Name));
             Assert.False(sp.DeleteFile(file));
